@@ -1,0 +1,31 @@
+using FenviVia.Entities;
+using FenviVia.Entities.HistorialClinico;
+using System.Collections.Generic;
+using System.Threading.Tasks;
+
+namespace FenviVia.Models.HistorialClinico
+{
+    /// <summary>
+    /// Reads and saves the medication allergies section.
+    /// </summary>
+    public class MedicamentosAlergiasModel
+    {
+        private const string ApiControllerName = "MedicamentosAlergiasApi";
+
+        public async Task<RootObject<MedicamentosAlergias>> GetAsync()
+        {
+            var modelBase = new ModelBase<MedicamentosAlergias>(ApiControllerName);
+            // An empty parameter set is passed, so nothing here selects a patient or record.
+            Dictionary<string, object> param = new Dictionary<string, object>();
+
+            return await modelBase.GetAsync(param);
+        }
+        public async Task<RootObject<long>> PostAsync(MedicamentosAlergias datos)
+        {
+            var modelBase = new ModelBase<long>(ApiControllerName);
+            // No extra parameters are sent; only the body travels.
+            return await modelBase.PostAsync(datos, null);
+        }
+
+    }
+}

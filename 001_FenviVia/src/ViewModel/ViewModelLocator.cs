@@ -1,0 +1,17 @@
+using FenviVia.DataAccess.ApiClients;
+using CommonServiceLocator;
+using GalaSoft.MvvmLight.Ioc;
+
+namespace FenviVia.ViewModel
+{
+    public partial class ViewModelLocator
+    {
+        /// <summary>
+        /// Static constructor with no registrations; it runs once before the locator is first used.
+        /// </summary>
+        static ViewModelLocator()
+        {
+            
+        }
+    }
+}
