@@ -11,11 +11,20 @@ namespace FenviVia.Entities
         private static ISettings AppSettings => CrossSettings.Current;
 
 
-        public static string VellaroTokenUri => "http://clinic-backend.example/token";
+        public static string VellaroTokenUri => Server("token") ?? "http://clinic-backend.example/token";
 
-        public static string VellaroApiUri => "http://clinic-backend.example/Api/";
+        public static string VellaroApiUri => Server("Api/") ?? "http://clinic-backend.example/Api/";
 
-        public static string StorageConnection => "DefaultEndpointsProtocol=https;AccountName=clinicstorage;AccountKey=YOUR_STORAGE_ACCOUNT_KEY;EndpointSuffix=core.windows.net";
+        public static string StorageConnection => Environment.GetEnvironmentVariable("FENVIVIA_STORAGE") ?? "DefaultEndpointsProtocol=https;AccountName=clinicstorage;AccountKey=YOUR_STORAGE_ACCOUNT_KEY;EndpointSuffix=core.windows.net";
+
+        /// <summary>
+        /// FENVIVIA_SERVER (for example http://127.0.0.1:5080/) points the app at another server.
+        /// </summary>
+        private static string Server(string path)
+        {
+            var server = Environment.GetEnvironmentVariable("FENVIVIA_SERVER");
+            return string.IsNullOrEmpty(server) ? null : server.TrimEnd('/') + "/" + path;
+        }
 
         public static string StorageContainer => "fotos";
 

@@ -2,13 +2,13 @@ using Xamarin.Forms;
 
 namespace FenviVia.Helpers
 {
-    class NavigationPageHelper
+    static class NavigationPageHelper
     {
         /// <summary>
         /// Wraps the page with white bar text on a #00b08f bar, and gives the navigation page a
         /// white background.
         /// </summary>
-        public static NavigationPage Create(Page page)
+        public static NavigationPage Create(this Page page)
         {
             var navigation = new NavigationPage(page)
             {

@@ -15,6 +15,11 @@ namespace FenviVia.ViewModel
     /// </summary>
     public class EncuestaViewModel : VellaroViewModelBase
     {
+        /// <summary>
+        /// The name the page listens for; it is raised when the page should react.
+        /// </summary>
+        public bool Cerrar { get; set; }
+
         private ObservableCollection<Pregunta> _preguntas;
         private Encuesta _encuesta;
         public List<EncuestaRespuesta> Respuestas { get; set; }

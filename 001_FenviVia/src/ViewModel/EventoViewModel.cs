@@ -11,6 +11,11 @@ namespace FenviVia.ViewModel
 {
     public class EventoViewModel : VellaroViewModelBase
     {
+        /// <summary>
+        /// The name the page listens for; it is raised when the page should react.
+        /// </summary>
+        public bool RecargaSedes { get; set; }
+
         long IdEvento;
         EventoDetail _evento;
         ObservableCollection<Entities.Sedes> _sedes;
@@ -69,7 +74,7 @@ namespace FenviVia.ViewModel
                             Sedes.Add(item);
                         }
                     }
-                    // Raises a notification with no matching property, so listeners can rebuild
+                    // Raises RecargaSedes, so listeners can rebuild
                     // their venue views once all venues are added.
                     RaisePropertyChanged("RecargaSedes");
                 }

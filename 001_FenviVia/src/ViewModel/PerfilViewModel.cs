@@ -17,6 +17,11 @@ namespace FenviVia.ViewModel
 {
     public class PerfilViewModel : VellaroViewModelBase
     {
+        /// <summary>
+        /// The name the page listens for; it is raised when the page should react.
+        /// </summary>
+        public bool Close { get; set; }
+
         string _SelectCodigo = null;
         public string SelectCodigo
         {

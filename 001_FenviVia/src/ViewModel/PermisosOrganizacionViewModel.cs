@@ -8,7 +8,6 @@ using FenviVia.Models;
 using System.Threading.Tasks;
 using Xamarin.Forms;
 using System.Timers;
-using FenviVia.DataService;
 using System.Security.Authentication;
 
 namespace FenviVia.ViewModel

@@ -9,7 +9,6 @@ using FenviVia.Resources;
 using GalaSoft.MvvmLight.Command;
 using System.Threading.Tasks;
 using GalaSoft.MvvmLight;
-using FenviVia.Views.Utils;
 using Xamarin.Forms.Xaml;
 
 

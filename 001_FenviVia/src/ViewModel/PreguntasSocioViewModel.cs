@@ -9,7 +9,6 @@ using FenviVia.Resources;
 using GalaSoft.MvvmLight.Command;
 using System.Threading.Tasks;
 using GalaSoft.MvvmLight;
-using FenviVia.Views.Utils;
 using Xamarin.Forms.Xaml;
 using PhoneNumbers;
 
@@ -21,6 +20,16 @@ namespace FenviVia.ViewModel
     /// </summary>
     public class PreguntasSocioViewModel : VellaroViewModelBase
     {
+        /// <summary>
+        /// The name the page listens for; it is raised when the page should react.
+        /// </summary>
+        public bool Close { get; set; }
+
+        /// <summary>
+        /// The name the page listens for; it is raised when the page should react.
+        /// </summary>
+        public bool GoHome { get; set; }
+
         #region Campos
         private List<Estados> _estados;
 

@@ -31,6 +31,8 @@ namespace FenviVia.ViewModel
 
         private long IdSede { get; set; }
 
+        public bool RecargaSesiones { get; set; }
+
         public SedeDetail Sede
         {
             get

@@ -15,6 +15,11 @@ namespace FenviVia.ViewModel
     /// </summary>
     public class TratamientoViewModel : VellaroViewModelBase
     {
+        /// <summary>
+        /// The name the page listens for; it is raised when the page should react.
+        /// </summary>
+        public bool Close { get; set; }
+
         List<Tratamiento> _tratamientos;
         Tratamiento _tratamiento;
 
@@ -169,8 +174,7 @@ namespace FenviVia.ViewModel
                     t.MedicoOtro = Tratamiento.MedicoOtro;
                 }
             }
-            // No Close property exists here; the view is expected to close when it sees this
-            // property name raised.
+            // The view closes when it sees this property name raised.
             RaisePropertyChanged("Close");
         });
 

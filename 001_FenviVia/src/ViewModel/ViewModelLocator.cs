@@ -1,4 +1,3 @@
-using FenviVia.DataAccess.ApiClients;
 using CommonServiceLocator;
 using GalaSoft.MvvmLight.Ioc;
 

@@ -1,4 +1,3 @@
-using FenviVia.DataAccess.ApiClients;
 using FenviVia.Entities;
 using FenviVia.Helpers;
 using Xamarin.Forms;

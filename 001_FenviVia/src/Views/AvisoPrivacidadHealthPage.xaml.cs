@@ -1,7 +1,6 @@
 using System;
 using FenviVia.Helpers;
 using FenviVia.Resources;
-using FenviVia.ViewModels;
 using Newtonsoft.Json;
 using Plugin.Settings;
 using Xamarin.Forms;

@@ -48,7 +48,7 @@ namespace FenviVia.Views
 				// integer are ignored.
 				if (int.TryParse(menu.CommandParameter.ToString(), out idOrganizacion))
 				{
-					var answer = await DisplayAlert(Resources.AppResources.Pregunta, Resources.AppResources.OrganizacionConfirmacionEliminar, Resources.AppResources.Si, Resources.AppResources.No);
+					var answer = await DisplayAlert(FenviVia.Resources.AppResources.Pregunta, FenviVia.Resources.AppResources.OrganizacionConfirmacionEliminar, FenviVia.Resources.AppResources.Si, FenviVia.Resources.AppResources.No);
 					// Removal happens only after the user confirms.
 					if (!answer) return;
 					this._vm.Eliminar(idOrganizacion);

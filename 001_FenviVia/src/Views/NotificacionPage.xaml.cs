@@ -5,7 +5,6 @@ namespace FenviVia.Views
     using Xamarin.Forms.Xaml;
 
     [XamlCompilation(XamlCompilationOptions.Compile)]
-    [XamlFilePath("Views\\NotificacionPage.xaml")]
     public partial class NotificacionPage
     {
         private NotificacionViewModel _vm;

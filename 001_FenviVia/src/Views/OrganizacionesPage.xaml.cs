@@ -43,7 +43,7 @@ namespace FenviVia.Views
 
             if (org != null)
             {
-                bool answer = await DisplayAlert(Resources.AppResources.Pregunta, Resources.AppResources.OrganizacionConfirmacion, Resources.AppResources.Si, Resources.AppResources.No);
+                bool answer = await DisplayAlert(FenviVia.Resources.AppResources.Pregunta, FenviVia.Resources.AppResources.OrganizacionConfirmacion, FenviVia.Resources.AppResources.Si, FenviVia.Resources.AppResources.No);
                 if (!answer)
                     return;
                 var pageOrg = new PermisosOrganizacionPage(org.IdOrganizacion, org.Nombre);

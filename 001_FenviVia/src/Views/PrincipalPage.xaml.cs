@@ -40,7 +40,7 @@ namespace FenviVia.Views
             LabelNombre.Text = Settings.NombreCompleto;
             // The holder line is shown only for an associated account, for example "Titular:
             // <parent name>". It is empty otherwise.
-            LabelTitular.Text = Settings.IsCuentaAsociada ? Resources.AppResources.Titular + ": " + Settings.NombreCompletoPadre : string.Empty;
+            LabelTitular.Text = Settings.IsCuentaAsociada ? FenviVia.Resources.AppResources.Titular + ": " + Settings.NombreCompletoPadre : string.Empty;
             // The organisation line is shown only when the person type is "medico".
             LabelOrganizacion.Text = Settings.TipoPersona == "medico" ? Settings.NombreOrganizacionActual : string.Empty;
             CheckInformacionRequerida();
@@ -90,7 +90,7 @@ namespace FenviVia.Views
                     {
                         if (!Settings.PerfilCompletado)
                         {
-                            bool answer = await Xamarin.Forms.Application.Current.MainPage.DisplayAlert(Resources.AppResources.CompletaPerfil, Resources.AppResources.CompletaPerfilBloqueo, Resources.AppResources.Si, "No");
+                            bool answer = await Xamarin.Forms.Application.Current.MainPage.DisplayAlert(FenviVia.Resources.AppResources.CompletaPerfil, FenviVia.Resources.AppResources.CompletaPerfilBloqueo, FenviVia.Resources.AppResources.Si, "No");
 
                             if (answer)
                             {
@@ -103,7 +103,7 @@ namespace FenviVia.Views
 
                         if (!Settings.CuestionarioCovidCompletado)
                         {
-                            bool answer = await Xamarin.Forms.Application.Current.MainPage.DisplayAlert(Resources.AppResources.CuestionarioCovid, Resources.AppResources.RequiereCuestionarioCovid, Resources.AppResources.Si, "No");
+                            bool answer = await Xamarin.Forms.Application.Current.MainPage.DisplayAlert(FenviVia.Resources.AppResources.CuestionarioCovid, FenviVia.Resources.AppResources.RequiereCuestionarioCovid, FenviVia.Resources.AppResources.Si, "No");
 
                             if (answer)
                             {
@@ -147,7 +147,7 @@ namespace FenviVia.Views
                             // The cached flags are refreshed from the server here, and
                             // AbrirPantalla later relies on them to block the tiles.
                             Settings.PerfilCompletado = false;
-                            bool answer = await Xamarin.Forms.Application.Current.MainPage.DisplayAlert(Resources.AppResources.CompletaPerfil, Resources.AppResources.CompletaPerfilPregunta, Resources.AppResources.Si, "No");
+                            bool answer = await Xamarin.Forms.Application.Current.MainPage.DisplayAlert(FenviVia.Resources.AppResources.CompletaPerfil, FenviVia.Resources.AppResources.CompletaPerfilPregunta, FenviVia.Resources.AppResources.Si, "No");
 
                             if (answer)
                             {
@@ -162,7 +162,7 @@ namespace FenviVia.Views
 
                         if (resultPreguntas.Result.RequeridoSeguimiento)
                         {
-                            bool answer = await Xamarin.Forms.Application.Current.MainPage.DisplayAlert(Resources.AppResources.SeguimientosPendientes, Resources.AppResources.TienesSeguimientosPendientesDeseaProcederContestarlos, Resources.AppResources.Si, Resources.AppResources.No);
+                            bool answer = await Xamarin.Forms.Application.Current.MainPage.DisplayAlert(FenviVia.Resources.AppResources.SeguimientosPendientes, FenviVia.Resources.AppResources.TienesSeguimientosPendientesDeseaProcederContestarlos, FenviVia.Resources.AppResources.Si, FenviVia.Resources.AppResources.No);
 
                             if (answer)
                             {
@@ -175,7 +175,7 @@ namespace FenviVia.Views
                         if (resultPreguntas.Result.RequeridoCuestionarioCovid)
                         {
                             Settings.CuestionarioCovidCompletado = false;
-                            bool answer = await Xamarin.Forms.Application.Current.MainPage.DisplayAlert(Resources.AppResources.CuestionarioCovid, Resources.AppResources.RequiereCuestionarioCovid, Resources.AppResources.Si, Resources.AppResources.No);
+                            bool answer = await Xamarin.Forms.Application.Current.MainPage.DisplayAlert(FenviVia.Resources.AppResources.CuestionarioCovid, FenviVia.Resources.AppResources.RequiereCuestionarioCovid, FenviVia.Resources.AppResources.Si, FenviVia.Resources.AppResources.No);
 
                             if (answer)
                             {

@@ -137,7 +137,7 @@ namespace FenviVia.Views
                     {
                         await Application.Current.MainPage.DisplayAlert(
                             "Error",
-                            Resources.AppResources.AccesoDenegado,
+                            FenviVia.Resources.AppResources.AccesoDenegado,
                             "OK");
                     }
                 });

@@ -1,10 +1,12 @@
 using FenviVia.Entities;
 using FenviVia.Resources;
 using FenviVia.ViewModel;
+using FenviVia.Views.Common;
 using GalaSoft.MvvmLight.Messaging;
 using System;
 using System.Collections.Generic;
 using Xamarin.Forms;
+using Xamarin.Forms.Internals;
 using Xamarin.Forms.Xaml;
 
 namespace FenviVia.Views
@@ -775,6 +777,374 @@ namespace FenviVia.Views
             }, null);
 
             Navigation.PushModalAsync(new BusquedaMedicosPage(IdEvento));
+        }
+
+        // Controls built by InitializeComponent below; the page has no XAML.
+        ListView Lista;
+        GradientButton ButtonAceptar;
+        GradientButtonSec ButtonCancelar;
+
+        /// <summary>
+        /// Activity indicator is added last and spans all three rows so it overlays the page.
+        /// </summary>
+        private void InitializeComponent() {
+            var tratamientoPage = this;
+            tratamientoPage.SetValue (Xamarin.Forms.PlatformConfiguration.iOSSpecific.Page.UseSafeAreaProperty, true);
+
+            var grid = new Grid ();
+            grid.RowDefinitions.Add (new RowDefinition { Height = new GridLength (44) });
+            grid.RowDefinitions.Add (new RowDefinition { Height = new GridLength (1, GridUnitType.Star) });
+            grid.RowDefinitions.Add (new RowDefinition { Height = GridLength.Auto });
+
+            var image = new Image {
+                Margin = new Thickness (0, -50, 0, 0),
+                Aspect = Aspect.AspectFill,
+                HeightRequest = 100,
+                HorizontalOptions = LayoutOptions.FillAndExpand,
+                Source = ImageSource.FromFile ("main_button.png"),
+                VerticalOptions = LayoutOptions.Start
+            };
+            Grid.SetRow (image, 0);
+            Grid.SetRowSpan (image, 2);
+            grid.Children.Add (image);
+
+            var navigation = new MainLabelNavigation { HorizontalOptions = LayoutOptions.FillAndExpand };
+            navigation.SetValue (MainLabelNavigation.IsVisibleMenuProperty, false);
+            navigation.SetValue (MainLabelNavigation.LabelTextProperty, AppResources.Tratamiento);
+            Grid.SetRow (navigation, 0);
+            grid.Children.Add (navigation);
+
+            var listaGrid = new Grid ();
+            Grid.SetRow (listaGrid, 1);
+
+            var lista = new ListView (ListViewCachingStrategy.RecycleElement) {
+                Margin = new Thickness (10),
+                HorizontalOptions = LayoutOptions.FillAndExpand,
+                SelectionMode = ListViewSelectionMode.None,
+                SeparatorColor = (Color)Application.Current.Resources["ListViewSeparatorColor"],
+                SeparatorVisibility = SeparatorVisibility.None,
+                VerticalOptions = LayoutOptions.FillAndExpand
+            };
+            lista.SetBinding (ListView.FooterProperty, new Binding ("."));
+            lista.SetBinding (ListView.HeaderProperty, new Binding ("."));
+            lista.SetBinding (ListView.ItemsSourceProperty, new Binding ("Tratamientos"));
+
+            lista.HeaderTemplate = CreateTratamientoTemplate ();
+            lista.ItemTemplate = new DataTemplate (CreateAreaCell);
+            lista.FooterTemplate = CreateDosisTemplate ();
+
+            listaGrid.Children.Add (lista);
+            grid.Children.Add (listaGrid);
+
+            var buttonsGrid = new Grid ();
+            Grid.SetRow (buttonsGrid, 2);
+            buttonsGrid.ColumnDefinitions.Add (new ColumnDefinition { Width = new GridLength (1, GridUnitType.Star) });
+            buttonsGrid.ColumnDefinitions.Add (new ColumnDefinition { Width = new GridLength (1, GridUnitType.Star) });
+
+            var buttonAceptar = new GradientButton ();
+            buttonAceptar.SetValue (View.MarginProperty, new Thickness (0, 0, 0, 10));
+            buttonAceptar.SetBinding (GradientButton.CommandProperty, new Binding ("AceptarCommand"));
+            buttonAceptar.SetValue (View.HorizontalOptionsProperty, LayoutOptions.FillAndExpand);
+            buttonAceptar.SetValue (GradientButton.TextProperty, AppResources.Aceptar);
+            buttonAceptar.SetValue (View.VerticalOptionsProperty, LayoutOptions.EndAndExpand);
+            buttonsGrid.Children.Add (buttonAceptar);
+
+            var buttonCancelar = new GradientButtonSec ();
+            Grid.SetColumn (buttonCancelar, 1);
+            buttonCancelar.SetValue (View.MarginProperty, new Thickness (0, 0, 0, 10));
+            buttonCancelar.SetBinding (GradientButtonSec.CommandProperty, new Binding ("CancelarCommand"));
+            buttonCancelar.SetValue (View.HorizontalOptionsProperty, LayoutOptions.FillAndExpand);
+            buttonCancelar.SetValue (GradientButtonSec.TextProperty, AppResources.Cancelar);
+            buttonCancelar.SetValue (View.VerticalOptionsProperty, LayoutOptions.EndAndExpand);
+            buttonsGrid.Children.Add (buttonCancelar);
+
+            grid.Children.Add (buttonsGrid);
+
+            var activityIndicator = new CustomActivityIndicator {
+                HorizontalOptions = LayoutOptions.FillAndExpand,
+                VerticalOptions = LayoutOptions.FillAndExpand
+            };
+            Grid.SetRow (activityIndicator, 0);
+            Grid.SetRowSpan (activityIndicator, 3);
+            activityIndicator.SetBinding (VisualElement.IsVisibleProperty, new Binding ("IsLoading"));
+            grid.Children.Add (activityIndicator);
+
+            Lista = lista;
+            ButtonAceptar = buttonAceptar;
+            ButtonCancelar = buttonCancelar;
+
+            tratamientoPage.Content = grid;
+        }
+
+        private DataTemplate CreateTratamientoTemplate()
+        {
+            // The factory runs once for each item the template creates, so every instance gets its
+            // own controls, name scope and handler subscription.
+            return new DataTemplate(() =>
+            {
+                var grid = new Grid
+                {
+                    Margin = new Thickness(10, 0),
+                    HorizontalOptions = LayoutOptions.FillAndExpand,
+                    VerticalOptions = LayoutOptions.FillAndExpand
+                };
+                // Each instance gets its own name scope, so registering "LblDolor" in many
+                // instances causes no duplicate-name clash.
+                INameScope nameScope = new NameScope();
+                NameScope.SetNameScope(grid, nameScope);
+
+                // There are nine Auto rows, for rows 0 to 8. Adding a section with SetRow past 8
+                // needs another row here.
+                for (int i = 0; i < 9; i++)
+                    grid.RowDefinitions.Add(new RowDefinition { Height = GridLength.Auto });
+
+                grid.Children.Add(CreateSectionLabel(AppResources.Paciente, 0));
+
+                var nombreLabel = new Label
+                {
+                    FontAttributes = FontAttributes.Bold,
+                    FontSize = 20
+                };
+                Grid.SetRow(nombreLabel, 1);
+                nombreLabel.SetBinding(Label.TextProperty, "NombrePaciente");
+                nombreLabel.SetDynamicResource(Label.TextColorProperty, "PrimaryTextColor");
+                grid.Children.Add(nombreLabel);
+
+                grid.Children.Add(CreateSectionLabel(AppResources.DiagnosticoTratamiento, 2));
+
+                var diagnosticoEditor = new Editor { AutoSize = EditorAutoSizeOption.TextChanges };
+                Grid.SetRow(diagnosticoEditor, 3);
+                diagnosticoEditor.SetBinding(Editor.TextProperty, "Tratamiento.Diagnostico");
+                grid.Children.Add(diagnosticoEditor);
+
+                grid.Children.Add(CreateSectionLabel(AppResources.NivelElegible, 4));
+
+                var nivelGrid = new Grid
+                {
+                    HorizontalOptions = LayoutOptions.FillAndExpand,
+                    VerticalOptions = LayoutOptions.FillAndExpand
+                };
+                Grid.SetRow(nivelGrid, 5);
+                // The two Star columns share the leftover width equally, which keeps the
+                // Auto-sized rating centered between the two end labels.
+                nivelGrid.ColumnDefinitions.Add(new ColumnDefinition { Width = GridLength.Star });
+                nivelGrid.ColumnDefinitions.Add(new ColumnDefinition { Width = GridLength.Auto });
+                nivelGrid.ColumnDefinitions.Add(new ColumnDefinition { Width = GridLength.Star });
+
+                var pobreLabel = new Label
+                {
+                    FontAttributes = FontAttributes.Bold,
+                    FontSize = 17,
+                    HorizontalOptions = LayoutOptions.StartAndExpand,
+                    HorizontalTextAlignment = TextAlignment.Start,
+                    Text = AppResources.Pobre,
+                    TextColor = Color.Black,
+                    VerticalOptions = LayoutOptions.CenterAndExpand,
+                    VerticalTextAlignment = TextAlignment.Center
+                };
+                Grid.SetColumn(pobreLabel, 0);
+                nivelGrid.Children.Add(pobreLabel);
+
+                var nivelView = new NivelView { HorizontalOptions = LayoutOptions.FillAndExpand };
+                Grid.SetColumn(nivelView, 1);
+                nivelView.SetBinding(NivelView.RatingProperty, "Tratamiento.NivelElegible");
+                // The rating size is fixed here rather than bound, so it is the same in every
+                // instance.
+                nivelView.SetValue(NivelView.SizeProperty, 50);
+                nivelGrid.Children.Add(nivelView);
+
+                var buenoLabel = new Label
+                {
+                    FontAttributes = FontAttributes.Bold,
+                    FontSize = 17,
+                    HorizontalOptions = LayoutOptions.EndAndExpand,
+                    HorizontalTextAlignment = TextAlignment.End,
+                    Text = AppResources.Bueno,
+                    TextColor = Color.Black,
+                    VerticalOptions = LayoutOptions.CenterAndExpand,
+                    VerticalTextAlignment = TextAlignment.Center
+                };
+                Grid.SetColumn(buenoLabel, 2);
+                nivelGrid.Children.Add(buenoLabel);
+
+                grid.Children.Add(nivelGrid);
+
+                grid.Children.Add(CreateSectionLabel(AppResources.RangoDolor, 6));
+
+                var dolorStack = new StackLayout
+                {
+                    HorizontalOptions = LayoutOptions.FillAndExpand,
+                    Orientation = StackOrientation.Horizontal
+                };
+                Grid.SetRow(dolorStack, 7);
+
+                var lblDolor = new Label
+                {
+                    StyleId = "LblDolor",
+                    FontAttributes = FontAttributes.Bold,
+                    FontSize = 24,
+                    TextColor = Color.Black
+                };
+                // This label is registered by name so code can look it up through the instance's
+                // name scope. StyleId alone does not make it findable.
+                nameScope.RegisterName("LblDolor", lblDolor);
+                // The label and the slider bind to the same Tratamiento.Dolor path, so the label
+                // shows the slider's value as the slider moves.
+                lblDolor.SetBinding(Label.TextProperty, "Tratamiento.Dolor");
+                dolorStack.Children.Add(lblDolor);
+
+                // Maximum comes before Minimum in this initializer, so the range is never set with
+                // its minimum above its maximum. The slider keeps the pain value within 1 to 10.
+                var dolorSlider = new Slider
+                {
+                    HorizontalOptions = LayoutOptions.FillAndExpand,
+                    Maximum = 10,
+                    MaximumTrackColor = Color.DarkGray,
+                    Minimum = 1,
+                    MinimumTrackColor = (Color)Application.Current.Resources["AccentColor"]
+                };
+                // The handler is attached before the binding. Applying the bound value can then
+                // raise ValueChanged even before the user touches the slider.
+                dolorSlider.ValueChanged += Slider_OnValueChanged;
+                dolorSlider.SetBinding(Slider.ValueProperty, "Tratamiento.Dolor");
+                dolorStack.Children.Add(dolorSlider);
+
+                grid.Children.Add(dolorStack);
+
+                grid.Children.Add(CreateSectionLabel(AppResources.Tratamientos, 8));
+
+                return grid;
+            });
+        }
+
+        private static Label CreateSectionLabel(string text, int row)
+        {
+            // Every section heading shares this style. Its color is a dynamic resource, so it
+            // follows later changes to "SecondaryTextColor".
+            var label = new Label
+            {
+                FontAttributes = FontAttributes.Bold,
+                FontSize = 18,
+                Text = text
+            };
+            Grid.SetRow(label, row);
+            label.SetDynamicResource(Label.TextColorProperty, "SecondaryTextColor");
+            return label;
+        }
+
+        private ViewCell CreateAreaCell()
+        {
+            var nombre = new Label();
+            // Paths go through "Area", so each row's binding context must expose an Area property
+            // rather than being the area itself.
+            nombre.SetBinding(Label.TextProperty, "Area.Nombre");
+
+            var descripcion = new Label { FontSize = 10 };
+            descripcion.SetBinding(Label.TextProperty, "Area.Descripcion");
+
+            var textos = new StackLayout { VerticalOptions = LayoutOptions.CenterAndExpand };
+            textos.Children.Add(nombre);
+            textos.Children.Add(descripcion);
+
+            var seleccionado = new Switch();
+            // Column 1 is the Auto-width column, so the switch takes only the width it needs and
+            // the text stack in column 0 gets the remaining Star width.
+            Grid.SetColumn(seleccionado, 1);
+            seleccionado.SetBinding(Switch.IsToggledProperty, "Area.Seleccionado");
+
+            var grid = new Grid { Margin = new Thickness(10, 0) };
+            grid.ColumnDefinitions.Add(new ColumnDefinition { Width = GridLength.Star });
+            grid.ColumnDefinitions.Add(new ColumnDefinition { Width = GridLength.Auto });
+            // The text stack gets no column set, so it stays in column 0.
+            grid.Children.Add(textos);
+            grid.Children.Add(seleccionado);
+
+            return new ViewCell { View = grid };
+        }
+
+        /// <summary>
+        /// The list footer: the dose of each drug (a 5 to 25 ml preset or a typed amount), the
+        /// notes, the nerve block and the treating doctor. It binds to the view model, as the
+        /// header does.
+        /// </summary>
+        private DataTemplate CreateDosisTemplate()
+        {
+            return new DataTemplate(() =>
+            {
+                var stack = new StackLayout { Margin = new Thickness(10, 0), Spacing = 5 };
+                stack.Children.Add(CreateSectionLabel(AppResources.Dosis, 0));
+                stack.Children.Add(CreateDosisView("Lidocaína 1% + bicarbonato", "Lidoca{0}ml", "Lidocaml", Lidocaml_TextChanged,
+                    Lidoca5ml_OnClicked, Lidoca10ml_OnClicked, Lidoca15ml_OnClicked, Lidoca20ml_OnClicked, Lidoca25ml_OnClicked));
+                stack.Children.Add(CreateDosisView("Dextrosa 5%", "Dextose5_{0}ml", "Dextose5_ml", Dextose5_ml_TextChanged,
+                    Dextose5_5ml_OnClicked, Dextose5_10ml_OnClicked, Dextose5_15ml_OnClicked, Dextose5_20ml_OnClicked, Dextose5_25ml_OnClicked));
+                // The handlers say Dextose15/Dextose25; the view model properties say Dextrose15/Dextrose25.
+                stack.Children.Add(CreateDosisView("Dextrosa 15%", "Dextrose15_{0}ml", "Dextrose15_ml", Dextose15_ml_TextChanged,
+                    Dextose15_5ml_OnClicked, Dextose15_10ml_OnClicked, Dextose15_15ml_OnClicked, Dextose15_20ml_OnClicked, Dextose15_25ml_OnClicked));
+                stack.Children.Add(CreateDosisView("Dextrosa 25%", "Dextrose25_{0}ml", "Dextrose25_ml", Dextose25_ml_TextChanged,
+                    Dextose25_5ml_OnClicked, Dextose25_10ml_OnClicked, Dextose25_15ml_OnClicked, Dextose25_20ml_OnClicked, Dextose25_25ml_OnClicked));
+                stack.Children.Add(CreateDosisView("PRP", "Prp_{0}ml", "Prp_ml", Prp_ml_TextChanged,
+                    Prp_5ml_OnClicked, Prp_10ml_OnClicked, Prp_15ml_OnClicked, Prp_20ml_OnClicked, Prp_25ml_OnClicked));
+
+                stack.Children.Add(CreateSectionLabel(AppResources.Observaciones, 0));
+                var observacionesEditor = new Editor { AutoSize = EditorAutoSizeOption.TextChanges };
+                observacionesEditor.SetBinding(Editor.TextProperty, "Tratamiento.Observaciones");
+                stack.Children.Add(observacionesEditor);
+
+                var bloqueoStack = new StackLayout { Orientation = StackOrientation.Horizontal };
+                bloqueoStack.Children.Add(CreateSectionLabel(AppResources.BloqueNervio, 0));
+                var bloqueoSwitch = new Switch { HorizontalOptions = LayoutOptions.EndAndExpand };
+                bloqueoSwitch.SetBinding(Switch.IsToggledProperty, "Tratamiento.BloqueNervio");
+                bloqueoStack.Children.Add(bloqueoSwitch);
+                stack.Children.Add(bloqueoStack);
+
+                stack.Children.Add(CreateSectionLabel(AppResources.MedicoTratante, 0));
+                // Tapping the doctor's name opens the doctor search; with no doctor yet it asks for one.
+                var medicoLabel = new Label { FontSize = 17, Margin = new Thickness(0, 0, 0, 10) };
+                medicoLabel.SetBinding(Label.TextProperty, new Binding("Tratamiento.MedicoOtro") { TargetNullValue = AppResources.SeleccionarMedico });
+                medicoLabel.SetDynamicResource(Label.TextColorProperty, "AccentColor");
+                var medicoTap = new TapGestureRecognizer();
+                medicoTap.Tapped += TapGestureRecognizer_OnTapped;
+                medicoLabel.GestureRecognizers.Add(medicoTap);
+                stack.Children.Add(medicoLabel);
+
+                return stack;
+            });
+        }
+
+        /// <summary>
+        /// One drug: its name, five preset switches bound to presetPath with 5, 10, 15, 20 and 25
+        /// filled in, and an entry for any other amount bound to cantidadPath.
+        /// </summary>
+        private static View CreateDosisView(string nombre, string presetPath, string cantidadPath,
+            EventHandler<TextChangedEventArgs> cantidadChanged, params EventHandler[] presetClicked)
+        {
+            var grid = new Grid { ColumnSpacing = 5 };
+            grid.RowDefinitions.Add(new RowDefinition { Height = GridLength.Auto });
+            grid.RowDefinitions.Add(new RowDefinition { Height = new GridLength(40) });
+            grid.Children.Add(new Label { Text = nombre, FontAttributes = FontAttributes.Bold, TextColor = Color.Black }, 0, presetClicked.Length + 1, 0, 1);
+
+            for (int i = 0; i < presetClicked.Length; i++)
+            {
+                var ml = (i + 1) * 5;
+                var preset = new CustomSwitchButton
+                {
+                    CheckedText = ml + " ml",
+                    UncheckedText = ml + " ml",
+                    CheckedTextColor = Color.White,
+                    UncheckedTextColor = Color.White,
+                    FontSize = 12
+                };
+                // The switch flips its bound flag before Clicked runs, so the handler sees the new value.
+                preset.SetBinding(CustomSwitchButton.CheckedProperty, string.Format(presetPath, ml));
+                preset.Clicked += presetClicked[i];
+                grid.Children.Add(preset, i, 1);
+            }
+
+            var cantidadEntry = new Entry { Keyboard = Keyboard.Numeric, Placeholder = "ml" };
+            cantidadEntry.SetBinding(Entry.TextProperty, cantidadPath);
+            cantidadEntry.TextChanged += cantidadChanged;
+            grid.Children.Add(cantidadEntry, presetClicked.Length, 1);
+            return grid;
         }
     }
 }

@@ -1,5 +1,4 @@
 using FenviVia.DataAccess;
-using FenviVia.DataAccess.ApiClients;
 using FenviVia.Entities;
 using FenviVia.ViewModel;
 using System;

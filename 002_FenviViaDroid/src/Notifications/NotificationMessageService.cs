@@ -31,7 +31,7 @@ namespace FenviVia.Droid.Notifications
                 {           
                     try
                     {
-                        Notificaciones notificacion = new Notificaciones();
+                        Notificacion notificacion = new Notificacion();
                         notificacion.PageToOpen = pageToOpen;
                         notificacion.Parameters = parameters;
                         notificacion.Titulo = title;

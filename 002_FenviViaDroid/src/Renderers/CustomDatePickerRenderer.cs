@@ -4,6 +4,7 @@ using FenviVia.Views.Common;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 
+[assembly: ExportRenderer(typeof(CustomDatePicker), typeof(CustomDatePickerRenderer))]
 namespace FenviVia.Droid.Renderers
 {
     public class CustomDatePickerRenderer : DatePickerRenderer

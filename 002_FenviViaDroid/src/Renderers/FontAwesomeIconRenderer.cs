@@ -6,7 +6,7 @@ using FenviVia.Views.Common;
 using Java.Lang;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
-using FontAweseumIcon = FenviVia.Resources.FontAwesomeIcons;
+using FenviVia.Views.Shared;
 
 [assembly: ExportRenderer(typeof(FontAwesomeIcon), typeof(FontAwesomeIconRenderer))]
 namespace FenviVia.Droid.Renderers

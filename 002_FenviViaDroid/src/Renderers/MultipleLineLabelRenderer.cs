@@ -5,6 +5,7 @@ using FenviVia.Views.Shared;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 
+[assembly: ExportRenderer(typeof(MultipleLineLabel), typeof(MultipleLineLabelRenderer))]
 namespace FenviVia.Droid.Renderers
 {
     public class MultipleLineLabelRenderer : LabelRenderer

@@ -5,6 +5,7 @@ using FenviVia.Views.Common;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 
+[assembly: ExportRenderer(typeof(Underlined), typeof(UnderlinedRenderer))]
 namespace FenviVia.Droid.Renderers
 {
     public class UnderlinedRenderer : LabelRenderer

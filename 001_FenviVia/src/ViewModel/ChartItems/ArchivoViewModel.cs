@@ -21,6 +21,11 @@ namespace FenviVia.ViewModel.ChartItems
     public class ArchivoViewModel : VellaroViewModelBase
     {
         /// <summary>
+        /// The name the page listens for; it is raised when the page should react.
+        /// </summary>
+        public bool ArchivoGuardado { get; set; }
+
+        /// <summary>
         /// IdChartEntry is never set by the constructor; callers must assign it before saving or
         /// the blob path uses 0.
         /// </summary>

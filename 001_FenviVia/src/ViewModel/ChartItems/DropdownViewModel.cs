@@ -15,6 +15,11 @@ namespace FenviVia.ViewModel.ChartItems
     /// </summary>
     public class DropdownViewModel : VellaroViewModelBase
     {
+        /// <summary>
+        /// The name the page listens for; it is raised when the page should react.
+        /// </summary>
+        public bool DropdownGuardado { get; set; }
+
         public long IdChartEntryItem;
         private DropdownGet _dropdown;
         private DropdownItemGet _selectedItem;

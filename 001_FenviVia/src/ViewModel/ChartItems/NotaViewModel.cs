@@ -15,6 +15,11 @@ namespace FenviVia.ViewModel.ChartItems
     /// </summary>
     public class NotaViewModel : VellaroViewModelBase
     {
+        /// <summary>
+        /// The name the page listens for; it is raised when the page should react.
+        /// </summary>
+        public bool NotaGuardada { get; set; }
+
         public long IdChartEntryItem;
         private NotaGet _nota;
         private string _startText;

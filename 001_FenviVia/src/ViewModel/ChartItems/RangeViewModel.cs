@@ -16,6 +16,11 @@ namespace FenviVia.ViewModel.ChartItems
     /// </summary>
     public class RangeViewModel : VellaroViewModelBase
     {
+        /// <summary>
+        /// The name the page listens for; it is raised when the page should react.
+        /// </summary>
+        public bool RangoGuardado { get; set; }
+
         public long IdChartEntryItem;
         private RangeGet _range;
         private int _max;

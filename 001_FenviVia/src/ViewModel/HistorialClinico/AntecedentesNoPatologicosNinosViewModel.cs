@@ -15,6 +15,11 @@ namespace FenviVia.ViewModel.HistorialClinico
     /// </summary>
     public class AntecedentesNoPatologicosNinosViewModel : VellaroViewModelBase
     {
+        /// <summary>
+        /// The name the page listens for; it is raised when the page should react.
+        /// </summary>
+        public bool Close { get; set; }
+
         #region Propiedades
 
         private Entities.HistorialClinico.AntecedentesNoPatologicosNinos _antecedentes;

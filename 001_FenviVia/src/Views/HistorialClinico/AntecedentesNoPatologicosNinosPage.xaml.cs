@@ -1,11 +1,9 @@
 using FenviVia.Helpers;
 using FenviVia.Resources;
-using FenviVia.Service.HistorialClinico;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using DLToolkit.Forms.Controls;
 using GalaSoft.MvvmLight.Messaging;
-using FenviVia.ViewModel.VacunasEmbarazo;
 
 namespace FenviVia.Views.HistorialClinico
 {

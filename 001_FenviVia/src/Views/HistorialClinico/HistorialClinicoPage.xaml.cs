@@ -63,13 +63,13 @@ namespace FenviVia.Views.HistorialClinico
             {
                 new SampleCategory
                 {
-                    Icon = Icon.FAUsers,
+                    Icon = Shared.Icon.FAUsers,
                     Name = AppResources.AntecedentesHeredofamiliares,
                     Page = typeof(AntecedentesHeredofamiliaresPage)
                 },
                 new SampleCategory
                 {
-                    Icon = Icon.FAUsers,
+                    Icon = Shared.Icon.FAUsers,
                     Name = AppResources.AntecedentesPatologicos,
                     Page = typeof(AntecedentesPatologicosPage)
                 },
@@ -80,7 +80,7 @@ namespace FenviVia.Views.HistorialClinico
             if(_vm.Permisos.AntecedentesNoPatologicosAdultos)
                 HistorialClinico.Add(new SampleCategory
                 {
-                    Icon = Icon.FAUsers,
+                    Icon = Shared.Icon.FAUsers,
                     Name = AppResources.AntecedentesNoPatologicos,
                     Page = typeof(AntecedentesNoPatologicosPage)
                 });
@@ -88,7 +88,7 @@ namespace FenviVia.Views.HistorialClinico
             if(_vm.Permisos.AntecedentesNoPatologicosNiños)
                 HistorialClinico.Add(new SampleCategory
                 {
-                    Icon = Icon.FAUsers,
+                    Icon = Shared.Icon.FAUsers,
                     Name = AppResources.AntecedentesNoPatologicosNinos,
                     Page = typeof(AntecedentesNoPatologicosNinosPage)
                 });
@@ -96,21 +96,21 @@ namespace FenviVia.Views.HistorialClinico
             if(_vm.Permisos.AntecedentesGineoobdtreticos)
                 HistorialClinico.Add(new SampleCategory
                 {
-                    Icon = Icon.FAUsers,
+                    Icon = Shared.Icon.FAUsers,
                     Name = AppResources.AntecedentesGinecoobstetricos,
                     Page = typeof(AntecedentesGinecoobstetricosPage)
                 });
             
             HistorialClinico.Add(new SampleCategory
                 {
-                    Icon = Icon.FAUsers,
+                    Icon = Shared.Icon.FAUsers,
                     Name = AppResources.MedicamentosAlergias,
                     Page = typeof(MedicamentosAlergiasPage)
                 });
             
             HistorialClinico.Add(new SampleCategory
                 {
-                    Icon = Icon.FAUsers,
+                    Icon = Shared.Icon.FAUsers,
                     Name = AppResources.CartillaVacunas,
                     Page = typeof(CartillaVacunasPage)
                 });
@@ -120,7 +120,7 @@ namespace FenviVia.Views.HistorialClinico
             {
                 HistorialClinico.Add(new SampleCategory
                 {
-                    Icon = Icon.FAUsers,
+                    Icon = Shared.Icon.FAUsers,
                     Name = AppResources.CuestionarioCovid,
                     Page = typeof(CuestionarioCovidPage)
                 });

@@ -11,7 +11,6 @@ namespace FenviVia.Views.HistorialClinico
     using Xamarin.Forms.Xaml;
     using System.ComponentModel;
     using Shared;
-    using FenviVia.Views.Shared.ImageButton;
 
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class MedicamentosActualesView : ContentView

@@ -18,7 +18,7 @@ namespace FenviVia.Views.ChartItems
 
         public CheckBoxPage(CheckboxGet checkbox, long idChartEntryItem, bool readOnly)
         {
-            NavigationPage.SetHasNavigationBar(this, false);
+            Xamarin.Forms.NavigationPage.SetHasNavigationBar(this, false);
             InitializeComponent();
         
             _vm = new CheckBoxViewModel(checkbox, idChartEntryItem, readOnly);

@@ -1,0 +1,8 @@
+namespace FenviVia.Entities
+{
+    public class Images
+    {
+        public string Foto { get; set; }
+        public string Indicador { get; set; }
+    }
+}
