@@ -42,7 +42,7 @@ namespace HeadlessPhone
             public Color GetNamedColor(string name) => Color.Default;
             public void OpenUriAction(Uri uri) => phone.Say("[abre] " + uri);
             public void QuitApplication() => phone.Say("[la app se cierra]");
-            public IIsolatedStorageFile GetUserStoreForApplication() => throw new NotSupportedException();
+            public IIsolatedStorageFile GetUserStoreForApplication() => new Storage();
             public SizeRequest GetNativeSize(VisualElement view, double widthConstraint, double heightConstraint) => new SizeRequest(new Size(100, 40));
 
             public double GetNamedSize(NamedSize size, Type targetElementType, bool useOldSizes) => size switch
@@ -91,5 +91,20 @@ namespace HeadlessPhone
                 return styles;
             }
         }
+    }
+
+    /// <summary>The app's own storage (Forms keeps its image cache there): a folder under the temp directory.</summary>
+    class Storage : IIsolatedStorageFile
+    {
+        static readonly string Root = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "fenvivia-phone");
+        static string P(string path) => System.IO.Path.Combine(Root, path);
+        public Task CreateDirectoryAsync(string path) { System.IO.Directory.CreateDirectory(P(path)); return Task.CompletedTask; }
+        public Task<bool> GetDirectoryExistsAsync(string path) => Task.FromResult(System.IO.Directory.Exists(P(path)));
+        public Task<bool> GetFileExistsAsync(string path) => Task.FromResult(System.IO.File.Exists(P(path)));
+        public Task<DateTimeOffset> GetLastWriteTimeAsync(string path) => Task.FromResult((DateTimeOffset)System.IO.File.GetLastWriteTime(P(path)));
+        public Task<System.IO.Stream> OpenFileAsync(string path, System.IO.FileMode mode, System.IO.FileAccess access) =>
+            Task.FromResult<System.IO.Stream>(System.IO.File.Open(P(path), mode, access));
+        public Task<System.IO.Stream> OpenFileAsync(string path, System.IO.FileMode mode, System.IO.FileAccess access, System.IO.FileShare share) =>
+            Task.FromResult<System.IO.Stream>(System.IO.File.Open(P(path), mode, access, share));
     }
 }
