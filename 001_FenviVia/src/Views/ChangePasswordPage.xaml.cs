@@ -19,7 +19,17 @@ namespace FenviVia.Views
         {
             InitializeComponent();
             _vm = new ChangePasswordViewModel();
+            _vm.PropertyChanged += _vm_PropertyChanged;
             BindingContext = _vm;
+        }
+
+        /// <summary>
+        /// The view model raises Close after a saved password; the page then closes.
+        /// </summary>
+        private void _vm_PropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
+        {
+            if (e.PropertyName == nameof(_vm.Close))
+                Navigation.PopAsync();
         }
 
         /// <summary>
