@@ -213,8 +213,8 @@ namespace FenviVia.ViewModel
             }
 
             // The phone is checked only when both the country code and number are set; otherwise
-            // the branch below reports whichever is null.
-            if (User.CountryCode != null && User.TelefonoMovil != null)
+            // the branch below reports whichever is missing (a cleared number field is empty, not null).
+            if (User.CountryCode != null && !string.IsNullOrEmpty(User.TelefonoMovil))
             {
 
                 PhoneNumbers.PhoneNumberUtil phoneNumberUtil = PhoneNumbers.PhoneNumberUtil.GetInstance();
@@ -260,7 +260,7 @@ namespace FenviVia.ViewModel
                     await Application.Current.MainPage.DisplayAlert("Error", AppResources.SeleccionarCodigo, "OK");
                     return;
                 }
-                else if (User.TelefonoMovil == null)
+                else if (string.IsNullOrEmpty(User.TelefonoMovil))
                 {
                     await Application.Current.MainPage.DisplayAlert("Error", AppResources.ElTelefononopuedequedarvacio, "OK");
                     return;
