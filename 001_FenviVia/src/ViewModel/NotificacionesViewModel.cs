@@ -42,6 +42,14 @@ namespace FenviVia.ViewModel
             SinNotificaciones = true;
             Pagina = 0;
             TotalPages = 0;
+
+            // A push that arrives while the app runs (NotificationMessageService) goes on top of
+            // the list.
+            MessagingCenter.Subscribe<App, Notificacion>(this, "HubNotification", (sender, notificacion) =>
+            {
+                Notificaciones.Insert(0, notificacion);
+                SinNotificaciones = false;
+            });
         }
 
         /// <summary>

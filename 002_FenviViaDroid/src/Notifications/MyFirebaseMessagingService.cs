@@ -37,6 +37,7 @@ namespace FenviVia.Droid.Notifications
                     CreateNotification(desc, title, notificacion, pageToOpen, parameters);
 
                 Intent serviceIntent = new Intent(this, typeof(NotificationMessageService));
+                serviceIntent.PutExtra("notificacion", notificacion);
                 serviceIntent.PutExtra("pageToOpen", pageToOpen);
                 serviceIntent.PutExtra("parameters", parameters);
                 serviceIntent.PutExtra("title", desc);

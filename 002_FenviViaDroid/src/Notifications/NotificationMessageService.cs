@@ -22,6 +22,7 @@ namespace FenviVia.Droid.Notifications
             var pageToOpen = intent.GetStringExtra("pageToOpen") ?? string.Empty;
             var title = intent.GetStringExtra("title") ?? string.Empty;
             var message = intent.GetStringExtra("message") ?? string.Empty;
+            long.TryParse(intent.GetStringExtra("notificacion"), out var idNotificacion);
 
             // Needs MainActivity.instance to be set; any exception is swallowed and the message is
             // simply not forwarded.
@@ -32,6 +33,7 @@ namespace FenviVia.Droid.Notifications
                     try
                     {
                         Notificacion notificacion = new Notificacion();
+                        notificacion.IdNotificacion = idNotificacion;
                         notificacion.PageToOpen = pageToOpen;
                         notificacion.Parameters = parameters;
                         notificacion.Titulo = title;
@@ -67,13 +69,17 @@ namespace FenviVia.Droid.Notifications
 
         void RegisterForegroundService()
         {
-            var notification = new Notification.Builder(this)
+            var builder = new Notification.Builder(this)
                 .SetContentTitle("VellaroHealth")
                 .SetContentText("VellaroHealth")
                 .SetSmallIcon(Resource.Drawable.vellaro_logo_noti)
                 .SetContentIntent(BuildIntentToShowMainActivity())
-                .SetOngoing(true)
-                .Build();
+                .SetOngoing(true);
+            // From API 26 on, a foreground notification needs a channel: the one MainActivity and
+            // MyFirebaseMessagingService create.
+            if ((int)Build.VERSION.SdkInt >= 26)
+                builder.SetChannelId(GetString(Resource.String.default_notification_channel_id));
+            var notification = builder.Build();
 
             // Enlist this instance of the service as a foreground service
             StartForeground(1337, notification);
