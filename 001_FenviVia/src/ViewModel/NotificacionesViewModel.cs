@@ -140,8 +140,8 @@ namespace FenviVia.ViewModel
             else
             {
                 IsLoading = false;
-                // Pagina is not reset here, so this fetches the next page rather than refreshing
-                // the list.
+                // Back to the first page, so the list is loaded again without the archived one.
+                Pagina = 0;
                 Buscar();
             }
 
