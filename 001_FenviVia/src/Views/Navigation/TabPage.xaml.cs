@@ -102,9 +102,9 @@ namespace FenviVia.Views.Navigation
             // Notifications without a target page are ignored.
             if (!String.IsNullOrWhiteSpace(notificacion.PageToOpen))
             {
-                // Parameters is JSON; a "notificacion" target tolerates null parameters, but
-                // "encuesta" and "calificacion" read them directly.
-                var parameters = JsonConvert.DeserializeObject<NotificationParameters>(notificacion.Parameters);
+                // Parameters is JSON; a notification without them (null or empty, as a push may
+                // come) gets empty parameters: no wait and no ids.
+                var parameters = JsonConvert.DeserializeObject<NotificationParameters>(notificacion.Parameters ?? string.Empty) ?? new NotificationParameters();
 
 
                 switch (notificacion.PageToOpen)
@@ -194,16 +194,29 @@ namespace FenviVia.Views.Navigation
         }
 
         /// <summary>
+        /// A cold start from a tapped notification: MainActivity stored its target before the tabs
+        /// existed, and they open it once they are shown.
+        /// </summary>
+        protected override void OnAppearing()
+        {
+            base.OnAppearing();
+            OpenFromNotification();
+        }
+
+        /// <summary>
         /// Same routing as OpenFromNotificacionBar, but driven by the pending target stored in
-        /// Settings and handling only surveys.
+        /// Settings, which is used once. Settings keep no notification id, so only the targets
+        /// that their parameters name (surveys and ratings) are handled.
         /// </summary>
         private async void OpenFromNotification()
         {
             if (!String.IsNullOrWhiteSpace(Settings.NotificationPageToOpen))
             {
-                var parameters = JsonConvert.DeserializeObject<NotificationParameters>(Settings.NotificationParameters);
+                var parameters = JsonConvert.DeserializeObject<NotificationParameters>(Settings.NotificationParameters ?? string.Empty) ?? new NotificationParameters();
+                var pageToOpen = Settings.NotificationPageToOpen;
+                Settings.NotificationPageToOpen = string.Empty;
 
-                switch (Settings.NotificationPageToOpen)
+                switch (pageToOpen)
                 {
                     case "encuesta":
                         await AbrirHome();
@@ -218,6 +231,20 @@ namespace FenviVia.Views.Navigation
                         }
 
                         await Navigation.PushAsync(new EncuestaPage(parameters.IdEncuesta));
+                        break;
+                    case "calificacion":
+                        await AbrirHome();
+
+                        if (Navigation.NavigationStack.Any(x => x.GetType() == typeof(CalificarEventoPage)) ||
+                            Navigation.ModalStack.Any(x => x.GetType() == typeof(CalificarEventoPage)))
+                            break;
+
+                        if (parameters.TiempoEspera > 0)
+                        {
+                            await Task.Delay(parameters.TiempoEspera);
+                        }
+
+                        await Navigation.PushAsync(new CalificarEventoPage(parameters.IdEvento));
                         break;
                 }
             }

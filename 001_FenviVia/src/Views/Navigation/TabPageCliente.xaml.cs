@@ -80,7 +80,8 @@ namespace FenviVia.Views.Navigation
 		{
 			if (!string.IsNullOrWhiteSpace(notificacion.PageToOpen))
 			{
-				var parameters = JsonConvert.DeserializeObject<NotificationParameters>(notificacion.Parameters);
+				// A notification without parameters (null or empty, as a push may come) gets empty ones.
+				var parameters = JsonConvert.DeserializeObject<NotificationParameters>(notificacion.Parameters ?? string.Empty) ?? new NotificationParameters();
 
 				switch (notificacion.PageToOpen)
 				{
@@ -177,16 +178,28 @@ namespace FenviVia.Views.Navigation
 		}
 		
 		/// <summary>
-		/// Reads the pending notification from Settings instead of a message; only the survey page
-		/// is handled.
+		/// A cold start from a tapped notification: MainActivity stored its target before the tabs
+		/// existed, and they open it once they are shown.
+		/// </summary>
+		protected override void OnAppearing()
+		{
+			base.OnAppearing();
+			OpenFromNotification();
+		}
+
+		/// <summary>
+		/// Reads the pending notification from Settings instead of a message, once. Settings keep no
+		/// notification id, so only surveys and ratings (named by their parameters) are handled.
 		/// </summary>
 		async void OpenFromNotification()
 		{
 			if (!string.IsNullOrWhiteSpace(Settings.NotificationPageToOpen))
 			{
-				var parameters = JsonConvert.DeserializeObject<NotificationParameters>(Settings.NotificationParameters);
+				var parameters = JsonConvert.DeserializeObject<NotificationParameters>(Settings.NotificationParameters ?? string.Empty) ?? new NotificationParameters();
+				var pageToOpen = Settings.NotificationPageToOpen;
+				Settings.NotificationPageToOpen = string.Empty;
 
-				switch (Settings.NotificationPageToOpen)
+				switch (pageToOpen)
 				{
 					case "encuesta":
 						await AbrirHome();
@@ -197,6 +210,16 @@ namespace FenviVia.Views.Navigation
 							await Task.Delay(parameters.TiempoEspera);
 						}
 						await Navigation.PushAsync(new EncuestaPage(parameters.IdEncuesta));
+						break;
+					case "calificacion":
+						await AbrirHome();
+						if (Navigation.NavigationStack.Any(x => x.GetType() == typeof(CalificarEventoPage)) || Navigation.ModalStack.Any(x => x.GetType() == typeof(CalificarEventoPage)))
+							return;
+						if (parameters.TiempoEspera > 0)
+						{
+							await Task.Delay(parameters.TiempoEspera);
+						}
+						await Navigation.PushAsync(new CalificarEventoPage(parameters.IdEvento));
 						break;
 				}
 			}
