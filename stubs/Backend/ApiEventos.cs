@@ -96,7 +96,8 @@ public static class ApiEventos
         {
             var d = c.Cuerpo<CalificacionEnviada>() ?? throw new Fallo("No se recibió la calificación.");
             var e = c.S.Evento(d.IdEvento) ?? throw new Fallo("El evento no existe.");
-            if (d.CalificacionGeneral < 1 || d.CalificacionGeneral > 5) throw new Fallo("Selecciona una calificación de 1 a 5.");
+            // RatingView: two points a star, so 1 to 10.
+            if (d.CalificacionGeneral < 1 || d.CalificacionGeneral > 10) throw new Fallo("Selecciona una calificación de 1 a 5 estrellas.");
             c.S.Calificaciones.RemoveAll(x => x.IdUser == c.U.Id && x.IdEvento == e.IdEvento);
             c.S.Calificaciones.Add(new(c.U.Id, e.IdEvento, d.CalificacionGeneral, d.Observaciones, DateTime.Now));
             return true;

@@ -101,6 +101,8 @@ namespace FenviVia.ViewModel
                     {
                         Data.Foto = string.Empty;
                     }
+                    // Data was announced while still empty; the page reads it again now it is filled.
+                    RaisePropertyChanged("Data");
                 }
                 IsLoading = false;
             });
