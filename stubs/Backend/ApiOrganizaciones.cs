@@ -29,6 +29,7 @@ public class PreguntaContestada
 
 public record IdsAndExtras(long IdRespuesta, string TextoExtra);
 public record OpcionElegida(long IdPreguntaOpcion, string TextoExtra);   // RespuestaPaciente / EncuestaRespuesta
+public record RespuestaEncuesta(long IdPreguntaOpcion, string TextoExtra, long IdPregunta);   // an open question's answer has no option
 
 public static class ApiOrganizaciones
 {
@@ -165,19 +166,23 @@ public static class ApiOrganizaciones
         return 1;
     }
 
-    /// <summary>The body carries only option ids: the survey is found through option → question → survey.</summary>
+    /// <summary>
+    /// The body carries option ids (an open question's typed text comes under its IdPregunta): the survey is
+    /// found through option → question → survey.
+    /// </summary>
     static object ContestarEncuesta(Ctx c)
     {
-        var lista = c.Cuerpo<List<OpcionElegida>>() ?? [];
+        var lista = c.Cuerpo<List<RespuestaEncuesta>>() ?? [];
         if (lista.Count == 0) throw new Fallo("Selecciona al menos una respuesta.");
-        var pares = lista.Select(x => (x, p: c.S.Preguntas.FirstOrDefault(p => p.IdEncuesta > 0 && p.Opciones.Any(o => o.IdPreguntaOpcion == x.IdPreguntaOpcion)))).ToList();
+        var pares = lista.Select(x => (x, p: c.S.Preguntas.FirstOrDefault(p => p.IdEncuesta > 0 && (x.IdPreguntaOpcion == 0
+            ? p.Abierta && p.IdPregunta == x.IdPregunta : p.Opciones.Any(o => o.IdPreguntaOpcion == x.IdPreguntaOpcion))))).ToList();
         if (pares.Any(t => t.p == null)) throw new Fallo("Alguna respuesta no pertenece a una encuesta.");
         var ids = pares.Select(t => t.p.IdEncuesta).Distinct().ToList();
         if (ids.Count > 1) throw new Fallo("Las respuestas pertenecen a encuestas distintas.");
         var e = c.S.D.Encuestas.First(x => x.IdEncuesta == ids[0]);
         var nuevas = pares.GroupBy(t => t.p).SelectMany(g => (g.Key.Multiple ? g.AsEnumerable() : g.TakeLast(1))
             .Select(t => new Respuesta(c.U.Id, g.Key.IdPregunta, t.x.IdPreguntaOpcion, string.IsNullOrWhiteSpace(t.x.TextoExtra) ? null : t.x.TextoExtra.Trim())))
-            .DistinctBy(x => x.IdPreguntaOpcion).ToList();
+            .DistinctBy(x => (x.IdPregunta, x.IdPreguntaOpcion)).ToList();
         var faltan = e.Preguntas.Where(p => p.Obligatorio && nuevas.All(n => n.IdPregunta != p.IdPregunta)).Select(p => p.Nombre).ToList();
         if (faltan.Count > 0) throw new Fallo("Faltan preguntas obligatorias: " + string.Join("; ", faltan));
         c.S.D.Respuestas.RemoveAll(x => x.IdUser == c.U.Id && e.Preguntas.Any(p => p.IdPregunta == x.IdPregunta));

@@ -87,8 +87,10 @@ namespace FenviVia.ViewModel
                     {
                         if (pregunta.Obligatorio)
                         {
-                            // A null answer list and an empty one both count as unanswered.
-                            if (pregunta.IdsRespuestas == null || pregunta.IdsRespuestas.Count == 0)
+                            // A null answer list and an empty one both count as unanswered; an
+                            // open question is answered by its typed text.
+                            if (pregunta.Abierta ? string.IsNullOrWhiteSpace(pregunta.Respuestas)
+                                : pregunta.IdsRespuestas == null || pregunta.IdsRespuestas.Count == 0)
                             {
                                 await App.Current.MainPage.DisplayAlert("Error",
                                     AppResources.PorFavorContesteTodasLasPreguntas, "OK");
@@ -102,6 +104,8 @@ namespace FenviVia.ViewModel
                     Respuestas = new List<EncuestaRespuesta>();
                     foreach (var pregunta in Preguntas)
                     {
+                        if (pregunta.Abierta && !string.IsNullOrWhiteSpace(pregunta.Respuestas))
+                            Respuestas.Add(new EncuestaRespuesta { IdPregunta = pregunta.IdPregunta, TextoExtra = pregunta.Respuestas });
                         // Optional questions with no answers are skipped, not sent as empty
                         // entries.
                         if (pregunta.IdsRespuestas == null)
