@@ -26,6 +26,8 @@ namespace HeadlessPhone
             {
                 Xamarin.Forms.Forms.PlatformInit = phone.SetUp;
                 new FenviVia.Droid.MainActivity().PerformCreate(null);
+                // Firebase hands the app its token on start (one per run here) through the instance-id service.
+                new FenviVia.Droid.Notifications.MyFirebaseIIDService().OnTokenRefresh();
                 return Xamarin.Forms.Platform.Android.FormsAppCompatActivity.LoadedApplication;
             });
         }
