@@ -42,6 +42,14 @@ namespace FenviVia.ViewModel
             SinNotificaciones = true;
             Pagina = 0;
             TotalPages = 0;
+
+            // A push that arrives while the app runs (NotificationMessageService) goes on top of
+            // the list.
+            MessagingCenter.Subscribe<App, Notificacion>(this, "HubNotification", (sender, notificacion) =>
+            {
+                Notificaciones.Insert(0, notificacion);
+                SinNotificaciones = false;
+            });
         }
 
         /// <summary>
@@ -132,8 +140,8 @@ namespace FenviVia.ViewModel
             else
             {
                 IsLoading = false;
-                // Pagina is not reset here, so this fetches the next page rather than refreshing
-                // the list.
+                // Back to the first page, so the list is loaded again without the archived one.
+                Pagina = 0;
                 Buscar();
             }
 
