@@ -99,6 +99,7 @@ public static class ApiCuentas
             {
                 var o = c.U.Historial.TryGetValue(nombre, out var h) ? h.DeepClone().AsObject() : new JsonObject();
                 o["IdPaciente"] = c.U.Id;
+                if (nombre == "AntecedentesNoPatologicosAdultos") o["IsEmbarazo"] = c.U.Perfil.Genero == "F";   // the pregnancy question
                 foreach (var campo in def.Json)
                     if (string.IsNullOrWhiteSpace(o[campo]?.ToString())) o[campo] = "[]";
                 return o;
