@@ -18,7 +18,7 @@ namespace FenviVia.Entities
 
             foreach (CultureInfo ci in cultures)
             {
-                RegionInfo ri = new RegionInfo(ci.LCID);
+                RegionInfo ri = new RegionInfo(ci.Name);
                  // Many cultures map to one region. The Contains check keeps each name only once.
                  if (!lst.Contains(ri.NativeName))
                  {
