@@ -2,8 +2,10 @@ using System.Collections.Generic;
 
 namespace FenviVia.Entities
 {
-    public class Pregunta
+    public class Pregunta : GalaSoft.MvvmLight.ObservableObject
     {
+        string _respuestas;
+
         public long IdPregunta { get; set; }
         public string Nombre { get; set; }
         public string Descripcion { get; set; }
@@ -13,7 +15,8 @@ namespace FenviVia.Entities
         public string IsObligatorio => Obligatorio ? "*" : string.Empty;
         public int Orden { get; set; }
         public string Grupo { get; set; }
-        public string Respuestas { get; set; }
+        // The questionnaire and survey pages write the chosen options here; the row shows them.
+        public string Respuestas { get => _respuestas; set { _respuestas = value; RaisePropertyChanged(nameof(Respuestas)); } }
         public List<IdsAndExtras> IdsRespuestas { get; set; } = new List<IdsAndExtras>();
     }
 }

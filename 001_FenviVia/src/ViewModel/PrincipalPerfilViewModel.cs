@@ -53,6 +53,7 @@ namespace FenviVia.ViewModel
                 Pantallas.Add(new SampleCategory { Icon = Icon.FAWrench, Name = AppResources.Organizaciones, Page = typeof(HistorialPage) });
                 Pantallas.Add(new SampleCategory { Icon = Icon.FAUserPlus, Name = AppResources.CuentasAsociadas, Page = typeof(CuentasAsociadas) });
                 Pantallas.Add(new SampleCategory { Icon = Icon.FAMoney, Name = AppResources.DatosFacturacion, Page = typeof(DatosFacturacionPage) });
+                Pantallas.Add(new SampleCategory { Icon = Icon.FAQuestion, Name = AppResources.VerCuestionarios, Page = typeof(PreguntasSocioPage) });
             }
             else
                 Pantallas.Add(new SampleCategory { Icon = Icon.FAPencil, Name = AppResources.Organizaciones, Page = typeof(OrganizacionesMedicoPage) });

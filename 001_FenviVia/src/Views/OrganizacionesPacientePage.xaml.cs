@@ -26,6 +26,12 @@ namespace FenviVia.Views
             BindingContext = _vm;
         }
 
+        protected override void OnAppearing()
+        {
+            base.OnAppearing();
+            _vm.Buscar();
+        }
+
         /// <summary>
         /// The list uses SelectionMode None, so taps reach the page only through ItemTapped.
         /// </summary>
