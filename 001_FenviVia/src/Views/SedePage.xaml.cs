@@ -31,6 +31,8 @@ namespace FenviVia.Views
         {
             if (e.PropertyName == nameof(_vm.RecargaSesiones))
             {
+                // The list sits in the page's ScrollView, so it is sized to its sessions.
+                LvSesiones.HeightRequest = _vm.Sesiones.Count * 120;
             }
         }
 
