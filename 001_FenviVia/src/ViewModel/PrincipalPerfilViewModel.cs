@@ -53,6 +53,12 @@ namespace FenviVia.ViewModel
                 Pantallas.Add(new SampleCategory { Icon = Icon.FAWrench, Name = AppResources.Organizaciones, Page = typeof(HistorialPage) });
                 Pantallas.Add(new SampleCategory { Icon = Icon.FAUserPlus, Name = AppResources.CuentasAsociadas, Page = typeof(CuentasAsociadas) });
                 Pantallas.Add(new SampleCategory { Icon = Icon.FAMoney, Name = AppResources.DatosFacturacion, Page = typeof(DatosFacturacionPage) });
+                Pantallas.Add(new SampleCategory { Icon = Icon.FAStarO, Name = AppResources.Favoritos, Page = typeof(FavoritosPage) });
+                Pantallas.Add(new SampleCategory { Icon = Icon.FACalendarO, Name = AppResources.MisSesiones, Page = typeof(MisSesionesPage) });
+                Pantallas.Add(new SampleCategory { Icon = Icon.FACheckSquare, Name = AppResources.CodigoAcceso, Page = typeof(CodigoAcceso) });
+                // The check-in station is for the staff accounts the server gives a station to.
+                if (Entities.Settings.IdEstacion != 0)
+                    Pantallas.Add(new SampleCategory { Icon = Icon.FACamera, Name = AppResources.LectorQR, Page = typeof(QrLectorPage) });
             }
             else
                 Pantallas.Add(new SampleCategory { Icon = Icon.FAPencil, Name = AppResources.Organizaciones, Page = typeof(OrganizacionesMedicoPage) });
