@@ -40,7 +40,8 @@ public static class ApiClinica
         r.Get("SeguimientosApi", c =>
         {
             if (!c.Tiene("idChartEntry"))
-                return c.S.Seguimientos.Where(x => x.IdPaciente == c.U.Id && x.Activo).OrderByDescending(x => x.Fecha).ToList();
+                return c.S.Seguimientos.Where(x => x.IdPaciente == c.U.Id && x.Activo && x.Items.Any(i => i.Activo && !i.Contestado))
+                    .OrderByDescending(x => x.Fecha).ToList();
             var ch = c.S.Seguimientos.FirstOrDefault(x => x.IdChartEnty == c.Num("idChartEntry") && x.IdPaciente == c.U.Id)
                 ?? throw new Fallo("El seguimiento no existe.", Array.Empty<object>());
             return ch.Items.Where(i => i.Activo).OrderBy(i => i.Orden).ToList();
