@@ -210,7 +210,9 @@ namespace HeadlessPhone
                     if (itemsView.ItemsSource?.Cast<object>().Any() != true && itemsView.EmptyView is string empty) Add("", empty, itemsView);
                     return;
             }
-            if (element is View view && (HasTap(view) || IsCustomButton(view)))
+            // a custom control with several visible taps inside (a title bar: back, extra button, menu) shows each of them
+            if (element is View view && (HasTap(view) || IsCustomButton(view) && Descendants(view).Count(e => e is View w && HasTap(w)
+                && new[] { w }.Concat(Descendants(w)).Any(d => d is Image || d is Label l && !string.IsNullOrEmpty(l.Text))) < 2))
             {
                 var state = view.GetType().GetProperty("Checked") ?? view.GetType().GetProperty("IsChecked");
                 var mark = state?.PropertyType == typeof(bool) ? ((bool)state.GetValue(view) ? " (sí)" : " (no)") : "";
