@@ -4,6 +4,7 @@ using System.Linq;
 using FenviVia.Backend;
 using FenviVia.Entities;
 using Microsoft.AspNetCore.Builder;
+using Microsoft.Extensions.DependencyInjection;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -23,6 +24,7 @@ namespace FenviVia.Tests
         readonly string settings = Path.Combine(Path.GetTempPath(), "fenvivia-" + Guid.NewGuid().ToString("N") + ".txt");
 
         public string Url { get; }
+        public Store Store => app.Services.GetRequiredService<Store>();
 
         public Servidor()
         {
