@@ -46,7 +46,7 @@ namespace FenviVia.ViewModel
             IsLoading = true;
             Pantallas = new ObservableCollection<SampleCategory>();
             // Only the exact string "medico" gets the doctor menu, a single organizations entry.
-            // Any other value, null included, gets the four member entries.
+            // Any other value, null included, gets the member entries.
             if (Entities.Settings.TipoPersona != "medico")
             {
                 Pantallas.Add(new SampleCategory { Icon = Icon.FAUser, Name = AppResources.InformacionPersonal, Page = typeof(PerfilPage) });
