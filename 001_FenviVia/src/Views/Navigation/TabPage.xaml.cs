@@ -233,18 +233,7 @@ namespace FenviVia.Views.Navigation
                         await Navigation.PushAsync(new EncuestaPage(parameters.IdEncuesta));
                         break;
                     case "calificacion":
-                        await AbrirHome();
-
-                        if (Navigation.NavigationStack.Any(x => x.GetType() == typeof(CalificarEventoPage)) ||
-                            Navigation.ModalStack.Any(x => x.GetType() == typeof(CalificarEventoPage)))
-                            break;
-
-                        if (parameters.TiempoEspera > 0)
-                        {
-                            await Task.Delay(parameters.TiempoEspera);
-                        }
-
-                        await Navigation.PushAsync(new CalificarEventoPage(parameters.IdEvento));
+                        OpenFromNotificacionBar(new Notificacion { PageToOpen = pageToOpen, Parameters = Settings.NotificationParameters });
                         break;
                 }
             }
