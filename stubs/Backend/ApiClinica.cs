@@ -1,5 +1,5 @@
 // Stand-in for the FenviVia clinic server's clinical endpoints: notifications, follow-up charts, and the doctor's
-// patient search, doctor list and diagnosis with treatments (api.md rows 1-3, 9, 24-28, 34-35, 53).
+// patient search, doctor list and diagnosis with treatments.
 using System.Text.Json;
 using System.Text.Json.Nodes;
 

@@ -1,5 +1,5 @@
 // Stand-in for the FenviVia clinic server's account endpoints: sign-up, passwords, profile, linked accounts,
-// billing data, required information and the clinical-history sections (api.md rows 10-11, 20, 33, 36-47, 51, 55-57).
+// billing data, required information and the clinical-history sections.
 using System.Security.Cryptography;
 using System.Text.Json;
 using System.Text.Json.Nodes;

@@ -1,5 +1,5 @@
 // Stand-in for the FenviVia clinic server's event endpoints: events, venues and attendance, sessions
-// (favourites, seats), access codes and check-in, ratings (api.md rows 17-19, 21-23, 29-32, 48-50, 54).
+// (favourites, seats), access codes and check-in, ratings.
 using System.Security.Cryptography;
 using System.Text.Json;
 using System.Text.Json.Nodes;

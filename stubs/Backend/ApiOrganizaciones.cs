@@ -1,5 +1,5 @@
 // Stand-in for the FenviVia clinic server's organisation endpoints: catalogue and access links, permissions,
-// questionnaires and their answers, surveys (api.md rows 4-8, 12-16, 52).
+// questionnaires and their answers, surveys.
 namespace FenviVia.Backend;
 
 /// <summary>AnswersPaciente as the client posts it.</summary>

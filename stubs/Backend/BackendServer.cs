@@ -1,5 +1,5 @@
 // Stand-in for the FenviVia clinic server (http://clinic-backend.example): POST /token, the /Api/<Controller>
-// endpoints of shared/notes/api.md §4 and GET /files/{name}, over the in-memory Store.
+// endpoints that the app calls and GET /files/{name}, over the in-memory Store.
 using System.Text.Encodings.Web;
 using System.Text.Json;
 using System.Text.Json.Nodes;
@@ -7,7 +7,7 @@ using System.Text.Json.Serialization;
 
 namespace FenviVia.Backend;
 
-/// <summary>The envelope the client reads as RootObject&lt;T&gt; (api.md §2). Result is left out when null.</summary>
+/// <summary>The envelope the client reads as RootObject&lt;T&gt;. Result is left out when null.</summary>
 public record Sobre(bool Error, string ErrorDescription,
     [property: JsonIgnore(Condition = JsonIgnoreCondition.WhenWritingNull)] object Result, int TotalPages = 0);
 
@@ -143,7 +143,7 @@ public static class BackendServer
         return app;
     }
 
-    /// <summary>The OWIN password grant (api.md §3): TokenResult JSON, or 400 {error, error_description}.</summary>
+    /// <summary>The OWIN password grant: TokenResult JSON, or 400 {error, error_description}.</summary>
     static IResult Token(Store s, string grant, string usuario, string password)
     {
         if (!string.Equals(grant, "password", StringComparison.OrdinalIgnoreCase))

@@ -1,5 +1,5 @@
 // Stand-in for the FenviVia clinic server's database: an in-memory store, loaded from seed.json at
-// every start, that the endpoints in Api*.cs read and change (contract: shared/notes/api.md §5).
+// every start, that the endpoints in Api*.cs read and change.
 using System.Security.Cryptography;
 using System.Text;
 using System.Text.Json;
@@ -196,7 +196,7 @@ public class ChartEntryItem
 {
     public long IdChartEntryItem { get; set; }
     public long IdChartEntry { get; set; }
-    public int IdChartItem { get; set; }          // antes que ValorConfiguracion (api.md §7.4)
+    public int IdChartItem { get; set; }          // antes que ValorConfiguracion
     public string Valor { get; set; }
     public bool Activo { get; set; } = true;
     public long? IdChartTemplateItem { get; set; }
@@ -406,7 +406,7 @@ public class Store
 
     static bool Lleno(string s) => !string.IsNullOrWhiteSpace(s);
 
-    /// <summary>api.md §5.3: the fields PerfilViewModel.Guardar requires, and every linked organisation's questionnaire.</summary>
+    /// <summary>The fields PerfilViewModel.Guardar requires, and every linked organisation's questionnaire.</summary>
     public bool PerfilCompleto(Usuario u)
     {
         var p = u.Perfil;

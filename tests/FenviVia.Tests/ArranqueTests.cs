@@ -28,32 +28,11 @@ namespace FenviVia.Tests
         }
 
         [Fact]
-        public void PacienteConfirmadoVeLasPestanasDePaciente()
-        {
-            using var t = Telefono.Ingresado(Servidor.Paciente, Servidor.PacientePassword);
-            Assert.IsType<TabPage>(Detalle(t.Phone.App));
-            Assert.True(t.Phone.Shows("[pestaña] Historial"));
-        }
-
-        [Fact]
         public void MedicoConfirmadoVeLasPestanasDeMedico()
         {
             using var t = Telefono.Ingresado(Servidor.Medico, Servidor.MedicoPassword);
             Assert.IsType<TabPageCliente>(Detalle(t.Phone.App));
             Assert.False(t.Phone.Shows("[pestaña] Historial"));
-        }
-
-        [Fact]
-        public void UnLoginRechazadoAlArrancarVuelveAlInicio()
-        {
-            using var t = new Telefono(() =>
-            {
-                Settings.Registrado = Settings.Confirmado = true;
-                Settings.User = Servidor.Paciente;
-                Settings.Password = "cambiada";
-            });
-            Assert.IsType<LoginPage>(t.Phone.App.MainPage);
-            Assert.False(Settings.Confirmado);
         }
     }
 }

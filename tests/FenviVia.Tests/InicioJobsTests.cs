@@ -224,6 +224,19 @@ namespace FenviVia.Tests
         }
 
         [Fact]
+        public void EstacionDeRegistroAlCambiarDeEventoMuestraSoloSusSedes()
+        {
+            using var t = Telefono.Ingresado(Expositor, ExpositorPassword);
+            t.Phone.TabTo("Perfil").Row("Lector QR").Pick("Seleccione un evento", "Jornada").Pick("Seleccione una sede", "Hospital Civil")
+                .Pick("Seleccione un evento", "Feria");
+            Assert.True(t.Phone.Shows("Seleccione una sede: —  (Parque Metropolitano)"));
+
+            t.Phone.Pick("Seleccione una sede", "Parque").Type("Coloca el cursor", CodigoDeAna(t));
+            Assert.True(t.Phone.Shows("Registrado sin confirmación de asistencia"));
+            Assert.Contains(t.Servidor.Store.CheckIns, c => c.IdUser == 1 && c.IdSede == 3 && c.IdSesion == 0);
+        }
+
+        [Fact]
         public void CodigoDeAccesoMuestraElCodigoVigenteYSuCuentaAtras()
         {
             using var t = Ana();

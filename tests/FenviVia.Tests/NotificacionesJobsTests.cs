@@ -128,7 +128,7 @@ namespace FenviVia.Tests
             using var servidor = new Servidor();
             await new FenviVia.Models.LoginModel().AutenticarUsuarioAsync(Servidor.Paciente, Servidor.PacientePassword, false);
             Settings.Registrado = Settings.Confirmado = true;
-            var intent = new Intent().PutExtra("pageToOpen", "calificacion").PutExtra("parameters", "{\"IdEvento\":1,\"TiempoEspera\":0}");
+            var intent = new Intent().PutExtra("pageToOpen", "encuesta").PutExtra("parameters", "{\"IdEncuesta\":1,\"TiempoEspera\":0}");
             using var phone = new Phone { Output = TextWriter.Null };
             phone.Start(() =>
             {
@@ -137,7 +137,7 @@ namespace FenviVia.Tests
                 return FormsAppCompatActivity.LoadedApplication;
             });
 
-            Assert.IsType<CalificarEventoPage>(phone.Page);
+            Assert.IsType<EncuestaPage>(phone.Page);
             Assert.Equal(string.Empty, Settings.NotificationPageToOpen);
         }
 

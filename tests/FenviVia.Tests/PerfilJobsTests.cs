@@ -146,6 +146,9 @@ namespace FenviVia.Tests
             Assert.False(Settings.IsCuentaAsociada);
             Assert.Equal(Servidor.Paciente, Settings.User);
             Assert.False(t.Phone.Shows(AppResources.Titular + ":"));
+            // A second switch, after another tap on the Perfil tab, also opens Inicio with its prompts.
+            Assert.True(t.Phone.Shows("[pestaña] Inicio *"));
+            Assert.Equal(AppResources.TienesSeguimientosPendientesDeseaProcederContestarlos, Aviso(t));
         }
 
         [Fact]

@@ -141,8 +141,8 @@ namespace FenviVia.ViewModel
         }
 
         /// <summary>
-        /// Needs SelectedEvento set first; with it null the Id access throws. Results are appended,
-        /// so earlier venues stay unless the caller clears Sedes.
+        /// Needs SelectedEvento set first; with it null the Id access throws. The event's venues
+        /// replace the earlier ones.
         /// </summary>
         public async Task BuscarSedes()
         {
@@ -155,6 +155,7 @@ namespace FenviVia.ViewModel
             }
             else
             {
+                Sedes.Clear();
                 foreach (var sede in result.Result)
                 {
                     Sedes.Add(sede);
@@ -180,6 +181,7 @@ namespace FenviVia.ViewModel
             }
             else
             {
+                Sesiones.Clear();
                 foreach (var sesion in result.Result)
                 {
                     Sesiones.Add(sesion);

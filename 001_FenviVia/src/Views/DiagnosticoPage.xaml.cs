@@ -25,6 +25,13 @@ namespace FenviVia.Views
         private GradientButton ButtonAceptar;
         private GradientButtonSec ButtonCancelar;
 
+        public DiagnosticoPage ()
+        {
+            // Safe-area setting is repeated inside InitializeComponent.
+            this.On<Xamarin.Forms.PlatformConfiguration.iOS>().SetUseSafeArea(true);
+            InitializeComponent ();
+        }
+
         public DiagnosticoPage(long idPaciente, long idEvento)
         {
             NavigationPage.SetHasNavigationBar(this, false);

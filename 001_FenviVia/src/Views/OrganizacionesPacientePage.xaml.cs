@@ -40,10 +40,10 @@ namespace FenviVia.Views
             Organizacion item = e.Item as Organizacion;
             if (item != null)
             {
-                // Opens the questionnaire only when no PreguntasPage is on the navigation or modal
+                // Opens the questionnaire only when no PreguntasSocioPage is on the navigation or modal
                 // stack.
-                if (Navigation.NavigationStack.All(x => x.GetType() != typeof(PreguntasPage)) &&
-                    Navigation.ModalStack.All(x => x.GetType() != typeof(PreguntasPage)))
+                if (Navigation.NavigationStack.All(x => x.GetType() != typeof(PreguntasSocioPage)) &&
+                    Navigation.ModalStack.All(x => x.GetType() != typeof(PreguntasSocioPage)))
                 {
                     Navigation.PushAsync(new PreguntasSocioPage(item.IdOrganizacion, 0L));
                 }

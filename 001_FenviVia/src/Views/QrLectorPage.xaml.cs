@@ -46,6 +46,7 @@ namespace FenviVia.Views
             }
             if (e.PropertyName == "Sedes")
             {
+                SedesPicker.Items.Clear();
                 foreach (LectorCatalogo sede in _vm.Sedes)
                 {
                     SedesPicker.Items.Add(sede.Nombre);
@@ -53,6 +54,7 @@ namespace FenviVia.Views
             }
             if (e.PropertyName == "Sesiones")
             {
+                SesionesPicker.Items.Clear();
                 foreach (LectorCatalogo sesiones in _vm.Sesiones)
                 {
                     SesionesPicker.Items.Add(sesiones.Nombre);
@@ -87,13 +89,15 @@ namespace FenviVia.Views
 
         private void SedesPicker_OnSelectedIndexChanged(object sender, EventArgs e)
         {
-            _vm.SelectedSede = _vm.Sedes[SedesPicker.SelectedIndex];
-            _vm.BuscarSesiones();
+            // A picker cleared for a new list has no selection (-1) until one is picked again.
+            _vm.SelectedSede = SedesPicker.SelectedIndex < 0 ? null : _vm.Sedes[SedesPicker.SelectedIndex];
+            if (_vm.SelectedSede != null)
+                _vm.BuscarSesiones();
         }
 
         private void SesionesPicker_OnSelectedIndexChanged(object sender, EventArgs e)
         {
-            _vm.SelectedSesion = _vm.Sesiones[SesionesPicker.SelectedIndex];
+            _vm.SelectedSesion = SesionesPicker.SelectedIndex < 0 ? null : _vm.Sesiones[SesionesPicker.SelectedIndex];
         }
 
         #endregion

@@ -37,6 +37,11 @@ namespace FenviVia.Views
         /// these assignments already reach _vm_PropertyChanged. Init is still called at the end, so
         /// the controls match the current treatment even if no change was raised.
         /// </summary>
+        public TratamientoPage ()
+        {
+            InitializeComponent ();
+        }
+
         public TratamientoPage(List<Tratamiento> tratamientos, string area, string paciente, long idEvento)
         {
             NavigationPage.SetHasNavigationBar(this, false);
@@ -829,9 +834,20 @@ namespace FenviVia.Views
             lista.SetBinding (ListView.HeaderProperty, new Binding ("."));
             lista.SetBinding (ListView.ItemsSourceProperty, new Binding ("Tratamientos"));
 
-            lista.HeaderTemplate = CreateTratamientoTemplate ();
-            lista.ItemTemplate = new DataTemplate (CreateAreaCell);
-            lista.FooterTemplate = CreateDosisTemplate ();
+            var headerLoader = new HeaderTemplateLoader { root = tratamientoPage };
+            var headerTemplate = new DataTemplate (headerLoader.LoadDataTemplate);
+            headerLoader.parentValues = new object[] { headerTemplate, lista, listaGrid, grid, tratamientoPage };
+            lista.HeaderTemplate = headerTemplate;
+
+            var itemLoader = new ItemTemplateLoader { root = tratamientoPage };
+            var itemTemplate = new DataTemplate (itemLoader.LoadDataTemplate);
+            itemLoader.parentValues = new object[] { itemTemplate, lista, listaGrid, grid, tratamientoPage };
+            lista.ItemTemplate = itemTemplate;
+
+            var footerLoader = new FooterTemplateLoader { root = tratamientoPage };
+            var footerTemplate = new DataTemplate (footerLoader.LoadDataTemplate);
+            footerLoader.parentValues = new object[] { footerTemplate, lista, listaGrid, grid, tratamientoPage };
+            lista.FooterTemplate = footerTemplate;
 
             listaGrid.Children.Add (lista);
             grid.Children.Add (listaGrid);
@@ -874,6 +890,36 @@ namespace FenviVia.Views
             ButtonCancelar = buttonCancelar;
 
             tratamientoPage.Content = grid;
+        }
+
+        private sealed partial class HeaderTemplateLoader {
+            /// <summary>
+            /// Template objects, list, grids and page the header template is built under.
+            /// </summary>
+            internal object[] parentValues;
+            internal TratamientoPage root;
+
+            internal object LoadDataTemplate() => root.CreateTratamientoTemplate().CreateContent();
+        }
+
+        /// <summary>
+        /// Builds each area row; parentValues as in HeaderTemplateLoader.
+        /// </summary>
+        private sealed class ItemTemplateLoader {
+            internal object[] parentValues;
+            internal TratamientoPage root;
+
+            internal object LoadDataTemplate() => root.CreateAreaCell();
+        }
+
+        /// <summary>
+        /// Builds the doses footer; parentValues as in HeaderTemplateLoader.
+        /// </summary>
+        private sealed class FooterTemplateLoader {
+            internal object[] parentValues;
+            internal TratamientoPage root;
+
+            internal object LoadDataTemplate() => root.CreateDosisTemplate().CreateContent();
         }
 
         private DataTemplate CreateTratamientoTemplate()

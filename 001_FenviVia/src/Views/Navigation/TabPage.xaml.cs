@@ -82,7 +82,7 @@ namespace FenviVia.Views.Navigation
         {
             // Regresar a pagina inicial
             await Navigation.PopToRootAsync();
-            SelectedItem = TbHome;
+            CurrentPage = TbHome;
 
             var model = new PreguntasSocioModel();
             var resultPreguntas = await model.ContestoPreguntasUsuario();
@@ -190,7 +190,7 @@ namespace FenviVia.Views.Navigation
         public async Task AbrirHome()
         {
             await Navigation.PopToRootAsync();
-            SelectedItem = TbHome;
+            CurrentPage = TbHome;
         }
 
         /// <summary>
@@ -205,8 +205,7 @@ namespace FenviVia.Views.Navigation
 
         /// <summary>
         /// Same routing as OpenFromNotificacionBar, but driven by the pending target stored in
-        /// Settings, which is used once. Settings keep no notification id, so only the targets
-        /// that their parameters name (surveys and ratings) are handled.
+        /// Settings, which is used once, and handling only surveys.
         /// </summary>
         private async void OpenFromNotification()
         {
@@ -231,9 +230,6 @@ namespace FenviVia.Views.Navigation
                         }
 
                         await Navigation.PushAsync(new EncuestaPage(parameters.IdEncuesta));
-                        break;
-                    case "calificacion":
-                        OpenFromNotificacionBar(new Notificacion { PageToOpen = pageToOpen, Parameters = Settings.NotificationParameters });
                         break;
                 }
             }

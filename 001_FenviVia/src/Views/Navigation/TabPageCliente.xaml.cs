@@ -56,7 +56,7 @@ namespace FenviVia.Views.Navigation
 		async void GoHome()
 		{
 			await Navigation.PopToRootAsync();
-			SelectedItem = TbHome;
+			CurrentPage = TbHome;
 			
 			var model = new PreguntasSocioModel();
 			
@@ -174,7 +174,7 @@ namespace FenviVia.Views.Navigation
 		public async Task AbrirHome()
 		{
 			await Navigation.PopToRootAsync();
-			SelectedItem = TbHome;
+			CurrentPage = TbHome;
 		}
 		
 		/// <summary>
@@ -188,8 +188,8 @@ namespace FenviVia.Views.Navigation
 		}
 
 		/// <summary>
-		/// Reads the pending notification from Settings instead of a message, once. Settings keep no
-		/// notification id, so only surveys and ratings (named by their parameters) are handled.
+		/// Reads the pending notification from Settings instead of a message, once; only the survey
+		/// page is handled.
 		/// </summary>
 		async void OpenFromNotification()
 		{
@@ -210,9 +210,6 @@ namespace FenviVia.Views.Navigation
 							await Task.Delay(parameters.TiempoEspera);
 						}
 						await Navigation.PushAsync(new EncuestaPage(parameters.IdEncuesta));
-						break;
-					case "calificacion":
-						OpenFromNotificacionBar(new Notificacion { PageToOpen = pageToOpen, Parameters = Settings.NotificationParameters });
 						break;
 				}
 			}
