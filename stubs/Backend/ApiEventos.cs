@@ -142,7 +142,7 @@ public static class ApiEventos
     }
 
     /// <summary>
-    /// Check-in (rows 18 and 19): an unexpired access code becomes an attendance record. The attendee then gets
+    /// Check-in: an unexpired access code becomes an attendance record. The attendee then gets
     /// a "calificacion" notification for the event and, when the event has an unanswered survey, an "encuesta" one.
     /// </summary>
     static object Registrar(Ctx c)
