@@ -13,8 +13,8 @@ namespace FenviVia.Tests
     {
         static Telefono Medico() => Telefono.Ingresado(Servidor.Medico, Servidor.MedicoPassword);
 
-        // Inicio → event → venue (SedeClientePage).
-        static Phone Sede(Telefono t) => t.Phone.Row("Jornada de Salud Articular").Row("20 de diciembre de 2026");
+        // Inicio → event → venue (SedeClientePage); the seeded venue is a week from today.
+        static Phone Sede(Telefono t) => t.Phone.Row("Jornada de Salud Articular").Row(Backend.Formato.Fecha(System.DateTime.Today.AddDays(7)));
 
         // The venue's search button is the one with no text (a magnifier icon).
         static Phone Buscar(Phone p, string texto) =>
