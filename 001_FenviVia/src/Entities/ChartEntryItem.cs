@@ -80,17 +80,17 @@ namespace FenviVia.Entities
                         return Nota.Titulo;
                     case (int)ChartItemsIds.Checkbox:
                         var Checkbox = Newtonsoft.Json.JsonConvert.DeserializeObject<CheckboxGet>(ValorConfiguracion);
-                        return Checkbox.Titulo;
+                        return Checkbox?.Titulo;
                     case (int)ChartItemsIds.Dropdown:
                         var Dropdown = Newtonsoft.Json.JsonConvert.DeserializeObject<DropdownGet>(ValorConfiguracion);
-                        return Dropdown.Titulo;
+                        return Dropdown?.Titulo;
                     // The Archivos configuration is named by its Descripcion rather than a title.
                     case (int)ChartItemsIds.Archivos:
                         var gallery = Newtonsoft.Json.JsonConvert.DeserializeObject<ArchivosGet>(ValorConfiguracion);
                         return gallery.Descripcion;
                     case (int)ChartItemsIds.Range:
                         var Range = Newtonsoft.Json.JsonConvert.DeserializeObject<RangeGet>(ValorConfiguracion);
-                        return Range.Titulo;
+                        return Range?.Titulo;
                     default:
                         return string.Empty;
                 }
