@@ -110,10 +110,14 @@ namespace FenviVia.ViewModel
 
         public async Task Calificar()
         {
+            // Data is set only by a successful Buscar. Before that, or after it failed, nothing
+            // is posted.
+            if (Data == null)
+            {
+                return;
+            }
             IsLoading = true;
             CalificacionesModel model = new CalificacionesModel();
-            // Data is set only by a successful Buscar. Running this before that, or after it
-            // failed, throws here.
             Calificacion.IdEvento = Data.IdEvento;
             var b = await model.PostAsync(Calificacion);
             var result = b as RootObject<bool>;
