@@ -178,7 +178,15 @@ namespace FenviVia.ViewModel.ChartItems
                 await Application.Current.MainPage.DisplayAlert("Error", AppResources.DebeSeleccionarUnArchivo, "Ok");
                 return;
             }
-            Guardar();
+            try
+            {
+                await Guardar();
+            }
+            catch (Exception e)
+            {
+                IsLoading = false;
+                await Application.Current.MainPage.DisplayAlert("Error", e.Message, "Ok");
+            }
         });
     }
 }
