@@ -90,13 +90,17 @@ namespace FenviVia.ViewModel
             {
                 return new RelayCommand(async () =>
                 {
+                    if (Paciente == null)
+                    {
+                        return;
+                    }
                     // The treatment list, which the view may have edited, is copied onto the
                     // diagnosis before the post so it is sent along with it.
                     Diagnostico.Tratamientos = Tratamientos;
                     IsLoading = true;
                     TratamientosModel model = new TratamientosModel();
-                    // Paciente is null until Consulta has succeeded, so running this before that
-                    // throws here.
+                    // Paciente is null until Consulta has succeeded, so the command does nothing
+                    // before that.
                     var result = await model.PostAsync(Diagnostico, Paciente.IdPaciente, IdEvento);
                     if (result.Error)
                     {
