@@ -42,8 +42,8 @@ namespace FenviVia.ViewModel
             var model = new SesionesModel();
             var result = await model.GetFavoritosListAsync();
             // An empty result sets MySesions to true, which marks the "no favourites" state.
-            // Result is read here before Error is checked.
-            if (result.Result.Count == 0)
+            // Result is read here only when Error is not set.
+            if (!result.Error && result.Result.Count == 0)
             {
                 MySesions = true;
                 IsLoading = false;
