@@ -109,6 +109,8 @@ namespace FenviVia.ViewModel.HistorialClinico
             // built once from it.
             System.IO.Stream imageStream = new System.IO.MemoryStream(lsBytes);
             ImageSource image = ImageSource.FromStream(() => imageStream);
+            if (Antecedentes == null)
+                return;
             switch (numeroImagen)
             {
                 case 1:
@@ -172,6 +174,8 @@ namespace FenviVia.ViewModel.HistorialClinico
             System.IO.Stream imageStream = new System.IO.MemoryStream(lsBytes);
             ImageSource image = ImageSource.FromStream(() => imageStream);
 
+            if (Antecedentes == null)
+                return;
             switch (numeroImagen)
             {
                 case 1:
