@@ -402,9 +402,16 @@ namespace FenviVia.ViewModel
                     e164PhoneNumber = string.Format("+{0}{1}", User.CountryCode, User.TelefonoMovil);
                 }
 
-                var number = phoneNumberUtil.Parse(e164PhoneNumber, isoUpper);
+                PhoneNumber number = null;
+                try
+                {
+                    number = phoneNumberUtil.Parse(e164PhoneNumber, isoUpper);
+                }
+                catch (NumberParseException)
+                {
+                }
 
-                bool isValid = phoneNumberUtil.IsValidNumber(number);
+                bool isValid = number != null && phoneNumberUtil.IsValidNumber(number);
 
                 if (!isValid)
                 {
@@ -441,7 +448,7 @@ namespace FenviVia.ViewModel
 
             // The emergency phone is optional. It is validated only when both the code and the
             // number are set, and a number without a code is rejected.
-            if (User.CountryCodeContactoEmergencia != null && User.TelefonoContactoEmergencia != null)
+            if (User.CountryCodeContactoEmergencia != null && !string.IsNullOrWhiteSpace(User.TelefonoContactoEmergencia))
             {
                 var phoneNumberUtil = PhoneNumberUtil.GetInstance();
 
@@ -457,9 +464,16 @@ namespace FenviVia.ViewModel
                     e164PhoneNumber = string.Format("+{0}{1}", User.CountryCodeContactoEmergencia, User.TelefonoContactoEmergencia);
                 }
 
-                var number = phoneNumberUtil.Parse(e164PhoneNumber, isoUpper);
+                PhoneNumber number = null;
+                try
+                {
+                    number = phoneNumberUtil.Parse(e164PhoneNumber, isoUpper);
+                }
+                catch (NumberParseException)
+                {
+                }
 
-                bool isValid = phoneNumberUtil.IsValidNumber(number);
+                bool isValid = number != null && phoneNumberUtil.IsValidNumber(number);
 
                 if (!isValid)
                 {
@@ -484,7 +498,7 @@ namespace FenviVia.ViewModel
                 }
             }
             // The family doctor phone follows the same optional rule as the emergency contact.
-            if (User.CountryCodeMedicoCabecera != null && User.TelefonoMedicoCabecera != null)
+            if (User.CountryCodeMedicoCabecera != null && !string.IsNullOrWhiteSpace(User.TelefonoMedicoCabecera))
             {
                 var phoneNumberUtil = PhoneNumberUtil.GetInstance();
 
@@ -500,9 +514,16 @@ namespace FenviVia.ViewModel
                     e164PhoneNumber = string.Format("+{0}{1}", User.CountryCodeMedicoCabecera, User.TelefonoMedicoCabecera);
                 }
 
-                var number = phoneNumberUtil.Parse(e164PhoneNumber, isoUpper);
+                PhoneNumber number = null;
+                try
+                {
+                    number = phoneNumberUtil.Parse(e164PhoneNumber, isoUpper);
+                }
+                catch (NumberParseException)
+                {
+                }
 
-                bool isValid = phoneNumberUtil.IsValidNumber(number);
+                bool isValid = number != null && phoneNumberUtil.IsValidNumber(number);
 
                 if (!isValid)
                 {
