@@ -119,8 +119,9 @@ namespace FenviVia.ViewModel
                         Permisos.Add(opcion);
                     }
 
-                    // Org's error flag is not checked here. If several entries share the id, the
+                    // The notice is only read when Org reports no error. If several entries share the id, the
                     // last match sets the notice.
+                    if (!Org.Error)
                     foreach (Organizacion o in Org.Result)
                     {
                         if(o.IdOrganizacion == IdOrganizacion)
