@@ -131,8 +131,7 @@ namespace FenviVia.ViewModel
                     var res = await modelEstados.GetAsync();
                     if (!res.Error)
                     {
-                        foreach (var estado in res.Result)
-                            Estados.Add(estado);
+                        Estados = Estados.Concat(res.Result).ToList();
                         RaisePropertyChanged(nameof(Estados));
                     }
                 }
