@@ -261,7 +261,16 @@ namespace FenviVia.ViewModel
                 {
                     e164PhoneNumber = string.Format("+{0}{1}", User.CountryCode, User.TelefonoMovil);
                 }
-                PhoneNumbers.PhoneNumber phoneNumber22 = phoneNumberUtil.Parse(e164PhoneNumber, IsoCountryCode);
+                PhoneNumbers.PhoneNumber phoneNumber22;
+                try
+                {
+                    phoneNumber22 = phoneNumberUtil.Parse(e164PhoneNumber, IsoCountryCode);
+                }
+                catch (PhoneNumbers.NumberParseException)
+                {
+                    await Application.Current.MainPage.DisplayAlert("Error", AppResources.NumeroNoValido, "OK");
+                    return;
+                }
                 bool isValid2 = phoneNumberUtil.IsValidNumber(phoneNumber22);
                 PhoneNumbers.PhoneNumber phoneNumber2w = phoneNumberUtil.GetExampleNumber(IsoCountryCode);
                 PhoneNumbers.PhoneNumber phoneNumber22w = phoneNumberUtil.GetExampleNumber("+52");
