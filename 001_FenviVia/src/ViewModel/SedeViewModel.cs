@@ -74,8 +74,7 @@ namespace FenviVia.ViewModel
         }
 
         /// <summary>
-        /// Has no try/catch, so a failed call or deserialization escapes this async void method
-        /// unhandled.
+        /// A failed call or deserialization inside the try routes to LoadError.
         /// </summary>
         public async void GetSesiones()
         {
@@ -87,30 +86,37 @@ namespace FenviVia.ViewModel
                 IdSede = IdSede,
             };
 
-            var reSede = await SedeClient.Instance.GetSesiones(request);
-            if (reSede != null)
+            try
             {
-                var status = reSede.Result.ToEnum<Responses>();
-                switch (status)
+                var reSede = await SedeClient.Instance.GetSesiones(request);
+                if (reSede != null)
                 {
-                    case Responses.ResultadoBueno:
-                        // The payload field is named MySede but holds the session array here.
-                        var sesiones = JsonConvert.DeserializeObject<Sesiones[]>(reSede.MySede);
-                        foreach (var com in sesiones)
-                        {
-                            Sesiones newSesion = com;
-                            // Every session gets the stored user id and the venue's event id,
-                            // which the server payload does not supply.
-                            newSesion.IdUser = Core.Settings.IdUser.To<long>();
-                            newSesion.IdEvento = Sede.IdEvento;
-                            Sesiones.Add(newSesion);
-                        }
-                        SetValueAndRisid(() => Sesiones);           
-                        break;
-                    case Responses.ResultadoMalo:
-                        break;
+                    var status = reSede.Result.ToEnum<Responses>();
+                    switch (status)
+                    {
+                        case Responses.ResultadoBueno:
+                            // The payload field is named MySede but holds the session array here.
+                            var sesiones = JsonConvert.DeserializeObject<Sesiones[]>(reSede.MySede);
+                            foreach (var com in sesiones)
+                            {
+                                Sesiones newSesion = com;
+                                // Every session gets the stored user id and the venue's event id,
+                                // which the server payload does not supply.
+                                newSesion.IdUser = Core.Settings.IdUser.To<long>();
+                                newSesion.IdEvento = Sede.IdEvento;
+                                Sesiones.Add(newSesion);
+                            }
+                            SetValueAndRisid(() => Sesiones);           
+                            break;
+                        case Responses.ResultadoMalo:
+                            break;
 
+                    }
                 }
+            }
+            catch
+            {
+                LoadError();
             }
         }
 
