@@ -233,7 +233,16 @@ namespace FenviVia.ViewModel
                 }
 
                 //Number parsed from string
-                PhoneNumber underTest1 = phoneNumberUtil.Parse(e164PhoneNumber, isoUpper);
+                PhoneNumber underTest1;
+                try
+                {
+                    underTest1 = phoneNumberUtil.Parse(e164PhoneNumber, isoUpper);
+                }
+                catch (NumberParseException)
+                {
+                    await Application.Current.MainPage.DisplayAlert("Error", AppResources.NumeroNoValido, "OK");
+                    return;
+                }
 
                 bool isValidNumber1New = phoneNumberUtil.IsValidNumber(underTest1);
 
