@@ -9,6 +9,10 @@ namespace FenviVia.Views.Common
     {
         public static readonly BindableProperty EnterTextProperty = BindableProperty.Create("Placeholder", typeof(string), typeof(CustomDatePicker), null);
 
-        public string Placeholder { get; set; }
+        public string Placeholder
+        {
+            get { return (string)GetValue(EnterTextProperty); }
+            set { SetValue(EnterTextProperty, value); }
+        }
     }
 }
