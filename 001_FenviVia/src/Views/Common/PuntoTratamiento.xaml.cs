@@ -113,7 +113,8 @@ namespace FenviVia.Views.Common
         public static BindableProperty CheckedProperty =
                 BindableProperty.Create("Checked",
                 typeof(bool), typeof(CommonSwitchBasicButton),
-                false, BindingMode.TwoWay, null);
+                false, BindingMode.TwoWay, null,
+                (bindable, oldValue, newValue) => (bindable as PuntoTratamiento)?.CheckedChanged());
 
         public bool Checked
         {
@@ -121,9 +122,8 @@ namespace FenviVia.Views.Common
             set
             {
                 SetValue(CheckedProperty, value);
-                // A binding that updates Checked calls SetValue directly and skips this setter, so
-                // the color only refreshes here, on taps and on binding context changes.
-                CheckedChanged();
+                // The color refreshes from the property-changed callback, so bindings that call
+                // SetValue directly update it too.
             }
         }
 
