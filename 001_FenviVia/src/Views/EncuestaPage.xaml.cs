@@ -55,6 +55,7 @@ namespace FenviVia.Views
 
                     if (!isNavPageOpen)
                     {
+                        MessagingCenter.Unsubscribe<PreguntaOpcionesPage>(this, "CerrarOpciones");
                         MessagingCenter.Subscribe<PreguntaOpcionesPage>(this, "CerrarOpciones", async (sen) =>
                         {
                             // Unsubscribe first so the handler runs once per picker; otherwise a
