@@ -101,8 +101,14 @@ namespace FenviVia.Views
                                     TextoExtra = x.TextoExtraString
                                 }).ToList();
 
-                            // Answers are appended, not replaced, so answering the same question
-                            // twice leaves both sets in the list.
+                            // The question's earlier answers are dropped before the new set is
+                            // added, so answering the same question twice keeps only the last set.
+                            if (pregunta.IdsRespuestas != null)
+                            {
+                                _vm!.Answers!.Respuestas.RemoveAll(r =>
+                                    pregunta.IdsRespuestas.Any(x => x.IdRespuesta == r.IdPreguntaOpcion));
+                            }
+
                             _vm!.Answers!.Respuestas.AddRange(respuestasPregunta);
 
                             pregunta.Respuestas = respuestas;
