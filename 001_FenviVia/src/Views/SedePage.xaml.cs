@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using FenviVia.Entities;
 using FenviVia.ViewModel;
@@ -57,8 +58,8 @@ namespace FenviVia.Views
         private void GradientButtonSec_OnClicked(object sender, EventArgs e)
         {
             var nombre = _vm.Sede.Nombre;
-            // Coordinates go in as "lat,lon" using the current culture's number format.
-            var coordenadas = string.Format("{0},{1}", _vm.Sede.Latitud, _vm.Sede.Longitud);
+            // Coordinates go in as "lat,lon" using the invariant culture's number format.
+            var coordenadas = string.Format(CultureInfo.InvariantCulture, "{0},{1}", _vm.Sede.Latitud, _vm.Sede.Longitud);
             // Arguments are iOS, Android, then Windows; spaces become '+' only for the Apple
             // query.
             var uri = Device.OnPlatform(
