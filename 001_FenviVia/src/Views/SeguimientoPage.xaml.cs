@@ -42,16 +42,18 @@ namespace FenviVia.Views
 							nota.DefaultText = r.Text;
 						}
 						Navigation.PushAsync(new NotaPage(nota, item.IdChartEntryItem, _vm.ReadOnly));
-						// The handler is keyed on this page and removes itself on the first
-						// message, so each tap holds at most one live subscription per message
-						// name and a later tap does not stack handlers.
+						// The handler is keyed on this page; any earlier one is removed before
+						// subscribing and it removes itself on a true result, so each tap holds
+						// at most one live subscription per message name and a later tap does
+						// not stack handlers.
+						Xamarin.Forms.MessagingCenter.Unsubscribe<NotaPage, bool>(this, "NotaGuardada");
 						Xamarin.Forms.MessagingCenter.Subscribe<NotaPage, bool>(this, "NotaGuardada", (model, b) =>
 						{
-							Xamarin.Forms.MessagingCenter.Unsubscribe<NotaPage, bool>(this, "NotaGuardada");
 							// Only a true result closes the editor and reloads the list with
 							// Buscar; on false the editor stays open.
 							if (b)
 							{
+								Xamarin.Forms.MessagingCenter.Unsubscribe<NotaPage, bool>(this, "NotaGuardada");
 								Navigation.PopAsync();
 								_vm.Buscar();
 							}
@@ -79,11 +81,12 @@ namespace FenviVia.Views
 							}
 						}
 						Navigation.PushAsync(new CheckBoxPage(checkboxGet, item.IdChartEntryItem, _vm.ReadOnly));
+						Xamarin.Forms.MessagingCenter.Unsubscribe<CheckBoxPage, bool>(this, "CheckboxGuardado");
 						Xamarin.Forms.MessagingCenter.Subscribe<CheckBoxPage, bool>(this, "CheckboxGuardado", (page, b) =>
 						{
-							Xamarin.Forms.MessagingCenter.Unsubscribe<CheckBoxPage, bool>(this, "CheckboxGuardado");
 							if (b)
 							{
+								Xamarin.Forms.MessagingCenter.Unsubscribe<CheckBoxPage, bool>(this, "CheckboxGuardado");
 								Navigation.PopAsync();
 								_vm.Buscar();
 							}
@@ -104,11 +107,12 @@ namespace FenviVia.Views
 						}
 						Navigation.PushAsync(new DropdownPage(dropdownGet, item.IdChartEntryItem, _vm.ReadOnly,
 							dropdownItemGet));
+						Xamarin.Forms.MessagingCenter.Unsubscribe<DropdownPage, bool>(this, "DropdownGuardado");
 						Xamarin.Forms.MessagingCenter.Subscribe<DropdownPage, bool>(this, "DropdownGuardado", (page, b) =>
 						{
-							Xamarin.Forms.MessagingCenter.Unsubscribe<DropdownPage, bool>(this, "DropdownGuardado");
 							if (b)
 							{
+								Xamarin.Forms.MessagingCenter.Unsubscribe<DropdownPage, bool>(this, "DropdownGuardado");
 								Navigation.PopAsync();
 								_vm.Buscar();
 							}
@@ -126,11 +130,12 @@ namespace FenviVia.Views
 							}
 						}
 						Navigation.PushAsync(new ArchivosPage(archivosGet, item.IdChartEntryItem, valorArchivosGet, _vm.ReadOnly));
+						Xamarin.Forms.MessagingCenter.Unsubscribe<ArchivosPage, bool>(this, "ArchivoGuardado");
 						Xamarin.Forms.MessagingCenter.Subscribe<ArchivosPage, bool>(this, "ArchivoGuardado", (page, b) =>
 						{
-							Xamarin.Forms.MessagingCenter.Unsubscribe<ArchivosPage, bool>(this, "ArchivoGuardado");
 							if (b)
 							{
+								Xamarin.Forms.MessagingCenter.Unsubscribe<ArchivosPage, bool>(this, "ArchivoGuardado");
 								Navigation.PopAsync();
 								_vm.Buscar();
 							}
@@ -149,11 +154,12 @@ namespace FenviVia.Views
 							}
 						}
 						Navigation.PushAsync(new RangePage(rangeGet, item.IdChartEntryItem, _vm.ReadOnly));
+						Xamarin.Forms.MessagingCenter.Unsubscribe<RangePage, bool>(this, "RangoGuardado");
 						Xamarin.Forms.MessagingCenter.Subscribe<RangePage, bool>(this, "RangoGuardado", (page, b) =>
 						{
-							Xamarin.Forms.MessagingCenter.Unsubscribe<RangePage, bool>(this, "RangoGuardado");
 							if (b)
 							{
+								Xamarin.Forms.MessagingCenter.Unsubscribe<RangePage, bool>(this, "RangoGuardado");
 								Navigation.PopAsync();
 								_vm.Buscar();
 							}
