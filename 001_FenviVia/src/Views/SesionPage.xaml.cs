@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Globalization;
 using System.Threading.Tasks;
 using FenviVia.Helpers;
 using FenviVia.Resources;
@@ -32,7 +33,7 @@ namespace FenviVia.Views
             mapImage.GestureRecognizers.Add(new TapGestureRecognizer((view) =>
             {
                 var label = _vm.Sesion.NombreEvento;
-                var latLng = $"{_vm.Sesion.Latitud},{_vm.Sesion.Longitud}";
+                var latLng = string.Format(CultureInfo.InvariantCulture, "{0},{1}", _vm.Sesion.Latitud, _vm.Sesion.Longitud);
                 
                 // Each platform gets its own map URI scheme. The iOS query replaces spaces with
                 // '+', and Android's geo:0,0 centres on the q coordinates with the label in
