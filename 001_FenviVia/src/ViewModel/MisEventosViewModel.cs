@@ -40,8 +40,8 @@ namespace FenviVia.ViewModel
             var model = new SedesModel();
             var result = await model.GetMisEventosAsync();
             // An empty result sets MyEvents to true for the "no events" state. Result is read
-            // before Error is checked.
-            if (result.Result.Count == 0)
+            // only when Error is not set.
+            if (!result.Error && result.Result.Count == 0)
             {
                 MyEvents = true;
                 IsLoading = false;
