@@ -98,11 +98,12 @@ namespace FenviVia.ViewModel.HistorialClinico
             // the image renders; disposing it here would leave an unreadable source.
             var stream = new MemoryStream(imageBytes);
             var image = ImageSource.FromStream(() => { return stream; });
+            // Nothing is stored before Buscar has loaded Antecedentes.
+            if (Antecedentes == null)
+                return;
             switch (numeroImagen)
             {
                 case 1:
-                    // Antecedentes must already be loaded; if Buscar has not finished this
-                    // dereference throws.
                     Antecedentes.FotoCovid19UrlComprobantePrueba = imageBytes;
                     Image1 = image;
                     break;
@@ -151,6 +152,8 @@ namespace FenviVia.ViewModel.HistorialClinico
             }
             var stream = new MemoryStream(imageBytes);
             var image = ImageSource.FromStream(() => { return stream; });
+            if (Antecedentes == null)
+                return;
             switch (numeroImagen)
             {
                 case 1:
