@@ -76,6 +76,7 @@ namespace FenviVia.Tests
             Aviso(p.Type("Apellido paterno", "Ramos").Tap("Registrarse"), AppResources.DebeAceptarTerminosYCondiciones);
             Aviso(p.Toggle("13").Tap("Aceptar").Tap("Registrarse"), AppResources.ElTelefononopuedequedarvacio);
             Aviso(p.Type("Número local", "123").Tap("Registrarse"), AppResources.NumeroNoValido);
+            Aviso(p.Type("Número local", "5").Tap("Registrarse"), AppResources.NumeroNoValido);   // too short to parse
             Aviso(p.Type("Número local", "").Tap("Registrarse"), AppResources.ElTelefononopuedequedarvacio);
             Aviso(p.Pick("9", "Mexico").Type("Número local", "5512345678").Type("Contraseña", "1234").Type("Confirmar contraseña", "4321")
                 .Tap("Registrarse"), AppResources.LasContraseñasNoCoinciden);

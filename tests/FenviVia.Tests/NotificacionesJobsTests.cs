@@ -71,6 +71,7 @@ namespace FenviVia.Tests
         {
             using var t = Paciente();
             t.Phone.TabTo("Notificaciones").Row("Encuesta de satisfacción");
+            t.Phone.Row(1, 2).Back();   // a picker left unanswered binds no question to the next answer
             t.Phone.Row(1, 1).Tap("Excelente (no)").Tap("Buena (no)").Tap(AppResources.GuardarCambios);
             t.Phone.Row(1, 2).Tap("Nutrición (no)").Tap("Otro (no)").Type("¿Qué temas", "Yoga").Tap(AppResources.GuardarCambios);
             t.Phone.Type("¿Qué mejoraría", "Más sombra").Tap(AppResources.Enviar);

@@ -77,15 +77,21 @@ namespace FenviVia.Tests
             Guardar(AppResources.ElTelefononopuedequedarvacio);
             t.Phone.Type(AppResources.NumeroLocal, "123");
             Guardar(AppResources.NumeroNoValido);
+            t.Phone.Type(AppResources.NumeroLocal, "5");   // too short to parse
+            Guardar(AppResources.NumeroNoValido);
             t.Phone.Type(AppResources.NumeroLocal, "3312345678");
             Guardar(AppResources.SeleccionarCodigoContactoEmergencia);
             t.Phone.Pick("35", "+52 ").Type(AppResources.TelefonoContactoEmergencia, "12");
             Guardar(AppResources.NumeroContactoEmergenciaNoValido);
+            t.Phone.Type(AppResources.TelefonoContactoEmergencia, "");   // optional: an emptied number is not checked
+            Guardar(AppResources.SeleccionarCodigoMedicoCabecera);
             t.Phone.Type(AppResources.TelefonoContactoEmergencia, "3398765432");
             Guardar(AppResources.SeleccionarCodigoMedicoCabecera);
             t.Phone.Pick("39", "+52 ").Type(AppResources.TelefonoMedicoParticularCabecera, "12");
             Guardar(AppResources.NumeroMedicoCabeceraNoValido);
-            t.Phone.Type(AppResources.TelefonoMedicoParticularCabecera, "3336151200").Type("Estatura", "1.64");
+            t.Phone.Type(AppResources.TelefonoMedicoParticularCabecera, "").Type("Estatura", "1.64");   // optional too
+            Guardar(AppResources.CampoEstaturaCm);
+            t.Phone.Type(AppResources.TelefonoMedicoParticularCabecera, "3336151200");
             Guardar(AppResources.CampoEstaturaCm);
             Assert.Null(p.Peso);
         }
@@ -180,6 +186,8 @@ namespace FenviVia.Tests
             t.Phone.Type(AppResources.ApellidoPaterno, "López");
             Registrar(AppResources.ElTelefononopuedequedarvacio);
             t.Phone.Type(AppResources.NumeroLocal, "123");
+            Registrar(AppResources.NumeroNoValido);
+            t.Phone.Type(AppResources.NumeroLocal, "5");   // too short to parse
             Registrar(AppResources.NumeroNoValido);
             Assert.Single(t.Servidor.Store.D.Usuarios, u => u.IdUserPadre == 1);
         }
