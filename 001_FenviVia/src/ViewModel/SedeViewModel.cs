@@ -1,140 +1,168 @@
-using System.Collections.ObjectModel;
-using FenviVia.DataAccess.ApiClients;
 using FenviVia.Entities;
-using FenviVia.ViewModel.Core;
-using GalaSoft.MvvmLight;
+using FenviVia.Models;
 using GalaSoft.MvvmLight.Command;
+using System.Threading.Tasks;
+using System.Collections.ObjectModel;
+using Xamarin.Forms;
+using System;
+using System.Net.Http;
+using Plugin.FilePicker.Abstractions;
+using Plugin.FilePicker;
+using Plugin.Settings.Abstractions;
+using Plugin.Media.Abstractions;
 using Newtonsoft.Json;
+using Plugin.Media;
+using Plugin.Badge;
+using Newtonsoft.Json.Linq;
+using PhoneNumbers;
 
 namespace FenviVia.ViewModel
 {
-    public class SedeViewModel : BaseViewModel
+    /// <summary>
+    /// Loads one venue with its sessions, searches its patients, and records whether the user will
+    /// attend.
+    /// </summary>
+    public class SedeViewModel : VellaroViewModelBase
     {
-        #region Propiedades
+        private SedeDetail _sede;
+        private ObservableCollection<Sesiones> _sesiones;
+        private ObservableCollection<Paciente> _pacientes;
+        private string _stringBusqueda;
 
-        public Sedes Sede { get; set; }
-        public ObservableCollection<Sesiones> Sesiones { get; set; }
+        private long IdSede { get; set; }
 
         public bool RecargaSesiones { get; set; }
 
-        #endregion
-
-        #region Constructor 
-
-        public SedeViewModel() : base()
+        public SedeDetail Sede
         {
-            Sesiones = new ObservableCollection<Sesiones>();
-            Sede = new Sedes();
+            get
+            {
+                return _sede;
+            }
+            set
+            {
+                _sede = value;
+                RaisePropertyChanged("Sede");
+            }
         }
 
-        public SedeViewModel(long idSede) : this()
+        public ObservableCollection<Sesiones> Sesiones
+        {
+            get
+            {
+                return _sesiones;
+            }
+            set
+            {
+                _sesiones = value;
+                RaisePropertyChanged("Sesiones");
+            }
+        }
+
+        public ObservableCollection<Paciente> Pacientes
+        {
+            get
+            {
+                return _pacientes;
+            }
+            set
+            {
+                _pacientes = value;
+                RaisePropertyChanged("Pacientes");
+            }
+        }
+
+        public string StringBusqueda
+        {
+            get
+            {
+                return _stringBusqueda;
+            }
+            set
+            {
+                _stringBusqueda = value;
+                RaisePropertyChanged("StringBusqueda");
+            }
+        }
+
+        /// <summary>
+        /// Buscar is not awaited, so Sede stays null until the load finishes; Asistir dereferences
+        /// Sede.
+        /// </summary>
+        public SedeViewModel(long idSede)
         {
             IdSede = idSede;
+            Sesiones = new ObservableCollection<Sesiones>();
+            Buscar();
         }
 
-        #endregion
-
-  
-
-        #region Métodos
-
-        /// <summary>
-        /// Async void, so callers cannot await it and only exceptions inside the try are caught;
-        /// any failure or a bad result routes to LoadError.
-        /// </summary>
-        public async void GetSede()
+        public async Task Buscar()
         {
-            try
+            IsLoading = true;
+            var model = new SedesModel();
+            var result = await model.GetAsync(IdSede);
+            // Results are applied on the main thread because they change bound collections.
+            Device.BeginInvokeOnMainThread(async () =>
             {
-                var reSede = await SedeClient.Instance.GetSede(IdSede);
-                if (reSede != null)
+                if (result.Error)
                 {
-                    var status = reSede.Result.ToEnum<Responses>();
-                    switch (status)
+                    await Application.Current.MainPage.DisplayAlert("Error", result.ErrorDescription, "OK");
+                }
+                else
+                {
+                    Sede = result.Result;
+                    foreach (var sesion in Sede.Sesiones)
                     {
-                        case Responses.ResultadoBueno:
-                            // Sessions are requested only after the venue arrives, because each
-                            // session copies the venue's IdEvento.
-                            Sede = JsonConvert.DeserializeObject<Sedes>(reSede.MySede);
-                            // Raised by name so bindings on Sede.* refresh after the object is
-                            // replaced.
-                            SetValueAndRisid(() => Sede);
-                            GetSesiones();                            
-                            return;
-                        case Responses.ResultadoMalo:
-                            LoadError(reSede.MsgError);
-                            return;
+                        Sesiones.Add(sesion);
+                    }
+                    // "RecargaSesiones" is a signal for the view to rebuild its session list.
+                    RaisePropertyChanged("RecargaSesiones");
+                }
+                IsLoading = false;
+            });
+        }
+
+        public async Task BuscarPacientes(string busqueda)
+        {
+            IsLoading = true;
+            // The list is replaced before each search so results from earlier searches never mix
+            // in.
+            Pacientes = new ObservableCollection<Paciente>();
+            var model = new PacientesModel();
+            var result = await model.GetListAsync(IdSede, busqueda);
+            Device.BeginInvokeOnMainThread(async () =>
+            {
+                if (result.Error)
+                {
+                    await Application.Current.MainPage.DisplayAlert("Error", result.ErrorDescription, "OK");
+                }
+                else
+                {
+                    foreach (var paciente in result.Result)
+                    {
+                        Pacientes.Add(paciente);
                     }
                 }
-            }
-            catch
-            {
-                LoadError();
-            }
+            });
+            // This runs before the queued main-thread update, so the loading flag clears before
+            // the results appear.
+            IsLoading = false;
         }
 
-        /// <summary>
-        /// A failed call or deserialization inside the try routes to LoadError.
-        /// </summary>
-        public async void GetSesiones()
+        public async Task Asistir()
         {
-            // Cleared before the request, so the list is empty while loading and stays empty on a
-            // bad result.
-            Sesiones?.Clear();
-            var request = new DataAccess.Responses.Request
+            IsLoading = true;
+            var model = new SedesModel();
+            // Sends the current Asistira value as it stands; on success nothing is shown.
+            var result = await model.PostAsync(Sede.IdSede, Sede.Asistira);
+            Device.BeginInvokeOnMainThread(async () =>
             {
-                IdSede = IdSede,
-            };
-
-            try
-            {
-                var reSede = await SedeClient.Instance.GetSesiones(request);
-                if (reSede != null)
+                if (result.Error)
                 {
-                    var status = reSede.Result.ToEnum<Responses>();
-                    switch (status)
-                    {
-                        case Responses.ResultadoBueno:
-                            // The payload field is named MySede but holds the session array here.
-                            var sesiones = JsonConvert.DeserializeObject<Sesiones[]>(reSede.MySede);
-                            foreach (var com in sesiones)
-                            {
-                                Sesiones newSesion = com;
-                                // Every session gets the stored user id and the venue's event id,
-                                // which the server payload does not supply.
-                                newSesion.IdUser = Core.Settings.IdUser.To<long>();
-                                newSesion.IdEvento = Sede.IdEvento;
-                                Sesiones.Add(newSesion);
-                            }
-                            SetValueAndRisid(() => Sesiones);           
-                            break;
-                        case Responses.ResultadoMalo:
-                            break;
-
-                    }
+                    await Application.Current.MainPage.DisplayAlert("Error", result.ErrorDescription, "OK");
                 }
-            }
-            catch
-            {
-                LoadError();
-            }
+                IsLoading = false;
+            });
         }
-
-        /// <summary>
-        /// The response is awaited but ignored, so the switch state is not refreshed from the
-        /// server.
-        /// </summary>
-        public async void Asistir()
-        {
-            var request = new DataAccess.Responses.Request
-            {
-                IdSede = IdSede,
-
-            };
-            await AsisteSedeClient.Instance.Asistir(request);
-        }
-
-
-        #endregion
     }
 }
