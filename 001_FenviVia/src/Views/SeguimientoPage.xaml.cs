@@ -24,9 +24,8 @@ namespace FenviVia.Views
 		}
 
 		/// <summary>
-		/// Each item type is chosen by IdChartItem: 1 note, 2 files, 3 checkboxes, 4 dropdown, 5
-		/// range; any other id is ignored. ValorConfiguracion holds the item's JSON setup and Valor
-		/// the saved answer.
+		/// Each item type is chosen by IdChartItem, one of ChartItemsIds; any other id is ignored.
+		/// ValorConfiguracion holds the item's JSON setup and Valor the saved answer.
 		/// </summary>
 		private void ListView_OnItemTapped(object sender, ItemTappedEventArgs e)
 		{
@@ -34,7 +33,7 @@ namespace FenviVia.Views
 			{
 				switch (item.IdChartItem)
 				{
-					case 1:
+					case (int)ChartItemsIds.Nota:
 						var nota = JsonConvert.DeserializeObject<NotaGet>(item.ValorConfiguracion);
 						if (!string.IsNullOrEmpty(item.Valor))
 						{
@@ -59,7 +58,7 @@ namespace FenviVia.Views
 							}
 						});
 						break;
-					case 3:
+					case (int)ChartItemsIds.Checkbox:
 						var checkboxGet = JsonConvert.DeserializeObject<CheckboxGet>(item.ValorConfiguracion);
 						if (item.Contestado)
 						{
@@ -92,7 +91,7 @@ namespace FenviVia.Views
 							}
 						});
 						break;
-					case 4:
+					case (int)ChartItemsIds.Dropdown:
 						var dropdownGet = JsonConvert.DeserializeObject<DropdownGet>(item.ValorConfiguracion);
 						DropdownItemGet dropdownItemGet = null;
 						if (item.Contestado)
@@ -118,7 +117,7 @@ namespace FenviVia.Views
 							}
 						});
 						break;
-					case 2:
+					case (int)ChartItemsIds.Archivos:
 						var archivosGet = JsonConvert.DeserializeObject<ArchivosGet>(item.ValorConfiguracion);
 						string valorArchivosGet = null;
 						if (item.Contestado)
@@ -141,7 +140,7 @@ namespace FenviVia.Views
 							}
 						});
 						break;
-					case 5:
+					case (int)ChartItemsIds.Range:
 						var rangeGet = JsonConvert.DeserializeObject<RangeGet>(item.ValorConfiguracion);
 						if (item.Contestado)
 						{
