@@ -19,8 +19,8 @@ namespace FenviVia.Views.Navigation
 		private static TabPageCliente instanciaActiva;
 		
 		/// <summary>
-		/// Patient main screen. The home and profile tabs raise GoHome, and logout from the profile
-		/// tab is re-raised as this page's CerrarSesion event.
+		/// The doctor's main screen. The home and profile tabs raise GoHome, and logout from the
+		/// profile tab is re-raised as this page's CerrarSesion event.
 		/// </summary>
 		public TabPageCliente ()
 		{
