@@ -119,14 +119,16 @@ namespace FenviVia.ViewModel
                         Permisos.Add(opcion);
                     }
 
-                    // The notice is only read when Org reports no error. If several entries share the id, the
-                    // last match sets the notice.
+                    // The notice is only read when Org reports no error. If several entries share the
+                    // id, the last match sets the notice.
                     if (!Org.Error)
-                    foreach (Organizacion o in Org.Result)
                     {
-                        if(o.IdOrganizacion == IdOrganizacion)
+                        foreach (Organizacion o in Org.Result)
                         {
-                            AvisoPrivacidad = o.AvisoPrivacidad;
+                            if(o.IdOrganizacion == IdOrganizacion)
+                            {
+                                AvisoPrivacidad = o.AvisoPrivacidad;
+                            }
                         }
                     }
                 }
