@@ -90,6 +90,8 @@ namespace FenviVia.ViewModel
             {
                 return new RelayCommand(async () =>
                 {
+                    // Paciente is null until Consulta has succeeded, so the command does nothing
+                    // before that.
                     if (Paciente == null)
                     {
                         return;
@@ -99,8 +101,6 @@ namespace FenviVia.ViewModel
                     Diagnostico.Tratamientos = Tratamientos;
                     IsLoading = true;
                     TratamientosModel model = new TratamientosModel();
-                    // Paciente is null until Consulta has succeeded, so the command does nothing
-                    // before that.
                     var result = await model.PostAsync(Diagnostico, Paciente.IdPaciente, IdEvento);
                     if (result.Error)
                     {
