@@ -19,8 +19,6 @@ namespace FenviVia.Views.Navigation
     {
         public event EventHandler CerrarSesion;
 
-        private static TabPage instanciaActiva;
-
         public TabPage()
         {
             // The tab page is wrapped in a NavigationPage; hiding its bar avoids a second header
@@ -34,25 +32,26 @@ namespace FenviVia.Views.Navigation
             TabPefil.GoHome += TabPefilOnGoHome;
             TbHome.GoHome += TabPefilOnGoHome;
 
-            if (instanciaActiva != null)
-            {
-                instanciaActiva.DesuscribirMensajes();
-            }
-            instanciaActiva = this;
+            // A tab page built again takes over these messages from the one before it.
+            MessagingCenter.Unsubscribe<App, Notificacion>(Application.Current, "OpenFromNotificationBar");
+            MessagingCenter.Unsubscribe<App, Notificacion>(Application.Current, "NotificacionSeleccionada");
+            MessagingCenter.Unsubscribe<App>(Application.Current, "Perfil");
+            MessagingCenter.Unsubscribe<App>(Application.Current, "CuestionarioCovid");
+            MessagingCenter.Unsubscribe<App>(Application.Current, "CambioSesion");
 
             // Both messages go to the same handler, whether the notification came from the system
             // bar or from the in-app list.
-            MessagingCenter.Subscribe<App, Notificacion>(this, "OpenFromNotificationBar", (App sender, Notificacion notificacion) => {
+            MessagingCenter.Subscribe<App, Notificacion>(Application.Current, "OpenFromNotificationBar", (App sender, Notificacion notificacion) => {
                 OpenFromNotificacionBar(notificacion);
             });
 
-            MessagingCenter.Subscribe<App, Notificacion>(this, "NotificacionSeleccionada", (App sender, Notificacion notificacion) => {
+            MessagingCenter.Subscribe<App, Notificacion>(Application.Current, "NotificacionSeleccionada", (App sender, Notificacion notificacion) => {
                 OpenFromNotificacionBar(notificacion);
             });
 
             // Pushes the profile only if no PerfilPage is already on the navigation or modal
             // stack, so repeated messages don't stack copies.
-            MessagingCenter.Subscribe<App>(this, "Perfil", async (App sender) => {
+            MessagingCenter.Subscribe<App>(Application.Current, "Perfil", async (App sender) => {
                 if (!Navigation.NavigationStack.Any(x => x.GetType() == typeof(PerfilPage)) &&
                     !Navigation.ModalStack.Any(x => x.GetType() == typeof(PerfilPage)))
                 {
@@ -60,7 +59,7 @@ namespace FenviVia.Views.Navigation
                 }
             });
 
-            MessagingCenter.Subscribe<App>(this, "CuestionarioCovid", async (App sender) => {
+            MessagingCenter.Subscribe<App>(Application.Current, "CuestionarioCovid", async (App sender) => {
                 if (!Navigation.NavigationStack.Any(x => x.GetType() == typeof(CuestionarioCovidPage)) &&
                     !Navigation.ModalStack.Any(x => x.GetType() == typeof(CuestionarioCovidPage)))
                 {
@@ -68,22 +67,13 @@ namespace FenviVia.Views.Navigation
                 }
             });
 
-            MessagingCenter.Subscribe<App>(this, "CambioSesion", async (App sender) =>
+            MessagingCenter.Subscribe<App>(Application.Current, "CambioSesion", async (App sender) =>
             {
                 GoHome();
 
             });
 
 
-        }
-
-        private void DesuscribirMensajes()
-        {
-            MessagingCenter.Unsubscribe<App, Notificacion>(this, "OpenFromNotificationBar");
-            MessagingCenter.Unsubscribe<App, Notificacion>(this, "NotificacionSeleccionada");
-            MessagingCenter.Unsubscribe<App>(this, "Perfil");
-            MessagingCenter.Unsubscribe<App>(this, "CuestionarioCovid");
-            MessagingCenter.Unsubscribe<App>(this, "CambioSesion");
         }
 
         private void TabPefilOnGoHome(object o, EventArgs eventArgs)

@@ -15,8 +15,6 @@ namespace FenviVia.Views.Navigation
 	public partial class TabPageCliente : BottomBarPage
 	{
 		public event EventHandler CerrarSesion;
-
-		private static TabPageCliente instanciaActiva;
 		
 		/// <summary>
 		/// The doctor's main screen. The home and profile tabs raise GoHome, and logout from the
@@ -33,29 +31,21 @@ namespace FenviVia.Views.Navigation
 			TabPefil.GoHome += TabPefilOnGoHome;
 			TbHome.GoHome += TabPefilOnGoHome;
 
-			if (instanciaActiva != null)
-			{
-				instanciaActiva.DesuscribirMensajes();
-			}
-			instanciaActiva = this;
+			// A tab page built again takes over these messages from the one before it.
+			MessagingCenter.Unsubscribe<App, Notificacion>(Application.Current, "OpenFromNotificationBar");
+			MessagingCenter.Unsubscribe<App, Notificacion>(Application.Current, "NotificacionSeleccionada");
 
 			// A tapped system notification and a notification chosen inside the app both go
 			// through the same handler.
-			MessagingCenter.Subscribe<App, Notificacion>(this, "OpenFromNotificationBar", (sender, notificacion) =>
+			MessagingCenter.Subscribe<App, Notificacion>(Application.Current, "OpenFromNotificationBar", (sender, notificacion) =>
 			{
 				OpenFromNotificacionBar(notificacion);
 			});
 			
-			MessagingCenter.Subscribe<App, Notificacion>(this, "NotificacionSeleccionada", (sender, notificacion) =>
+			MessagingCenter.Subscribe<App, Notificacion>(Application.Current, "NotificacionSeleccionada", (sender, notificacion) =>
 			{
 				OpenFromNotificacionBar(notificacion);
 			});
-		}
-
-		private void DesuscribirMensajes()
-		{
-			MessagingCenter.Unsubscribe<App, Notificacion>(this, "OpenFromNotificationBar");
-			MessagingCenter.Unsubscribe<App, Notificacion>(this, "NotificacionSeleccionada");
 		}
 
 		private void TabPefilOnGoHome(object o, EventArgs eventArgs)
