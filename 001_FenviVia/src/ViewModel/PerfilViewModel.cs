@@ -324,6 +324,21 @@ namespace FenviVia.ViewModel
         }
 
         /// <summary>
+        /// A number too short or too malformed to parse counts as not valid.
+        /// </summary>
+        static bool EsNumeroValido(PhoneNumberUtil phoneNumberUtil, string e164PhoneNumber, string isoUpper)
+        {
+            try
+            {
+                return phoneNumberUtil.IsValidNumber(phoneNumberUtil.Parse(e164PhoneNumber, isoUpper));
+            }
+            catch (NumberParseException)
+            {
+                return false;
+            }
+        }
+
+        /// <summary>
         /// Checks run in order and stop at the first failure, showing one alert and clearing
         /// IsLoading before returning; the profile is posted only if every check passes.
         /// </summary>
@@ -402,16 +417,7 @@ namespace FenviVia.ViewModel
                     e164PhoneNumber = string.Format("+{0}{1}", User.CountryCode, User.TelefonoMovil);
                 }
 
-                PhoneNumber number = null;
-                try
-                {
-                    number = phoneNumberUtil.Parse(e164PhoneNumber, isoUpper);
-                }
-                catch (NumberParseException)
-                {
-                }
-
-                bool isValid = number != null && phoneNumberUtil.IsValidNumber(number);
+                bool isValid = EsNumeroValido(phoneNumberUtil, e164PhoneNumber, isoUpper);
 
                 if (!isValid)
                 {
@@ -464,16 +470,7 @@ namespace FenviVia.ViewModel
                     e164PhoneNumber = string.Format("+{0}{1}", User.CountryCodeContactoEmergencia, User.TelefonoContactoEmergencia);
                 }
 
-                PhoneNumber number = null;
-                try
-                {
-                    number = phoneNumberUtil.Parse(e164PhoneNumber, isoUpper);
-                }
-                catch (NumberParseException)
-                {
-                }
-
-                bool isValid = number != null && phoneNumberUtil.IsValidNumber(number);
+                bool isValid = EsNumeroValido(phoneNumberUtil, e164PhoneNumber, isoUpper);
 
                 if (!isValid)
                 {
@@ -514,16 +511,7 @@ namespace FenviVia.ViewModel
                     e164PhoneNumber = string.Format("+{0}{1}", User.CountryCodeMedicoCabecera, User.TelefonoMedicoCabecera);
                 }
 
-                PhoneNumber number = null;
-                try
-                {
-                    number = phoneNumberUtil.Parse(e164PhoneNumber, isoUpper);
-                }
-                catch (NumberParseException)
-                {
-                }
-
-                bool isValid = number != null && phoneNumberUtil.IsValidNumber(number);
+                bool isValid = EsNumeroValido(phoneNumberUtil, e164PhoneNumber, isoUpper);
 
                 if (!isValid)
                 {
