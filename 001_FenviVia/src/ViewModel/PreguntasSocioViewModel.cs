@@ -132,7 +132,6 @@ namespace FenviVia.ViewModel
                     if (!res.Error)
                     {
                         Estados = Estados.Concat(res.Result).ToList();
-                        RaisePropertyChanged(nameof(Estados));
                     }
                 }
                 IsLoading = false;
