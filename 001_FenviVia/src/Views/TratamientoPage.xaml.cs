@@ -87,11 +87,18 @@ namespace FenviVia.Views
         /// 15, 20 or 25 switches on the matching preset. Any other value, including 0 or a negative
         /// number, is written as text into the free-entry box; for example, 12 becomes "12".
         /// Writing that text can raise the matching TextChanged handler, which clears the presets
-        /// and stores the same number again, so the stored value is unchanged. Init only switches
-        /// flags on; it never switches one off.
+        /// and stores the same number again, so the stored value is unchanged. Every preset and box
+        /// is cleared first, so nothing shown for an earlier treatment stays on.
         /// </summary>
         void Init()
         {
+            _vm.Lidocaml = _vm.Dextose5_ml = _vm.Dextrose15_ml = _vm.Dextrose25_ml = _vm.Prp_ml = string.Empty;
+            _vm.Lidoca5ml = _vm.Lidoca10ml = _vm.Lidoca15ml = _vm.Lidoca20ml = _vm.Lidoca25ml = false;
+            _vm.Dextose5_5ml = _vm.Dextose5_10ml = _vm.Dextose5_15ml = _vm.Dextose5_20ml = _vm.Dextose5_25ml = false;
+            _vm.Dextrose15_5ml = _vm.Dextrose15_10ml = _vm.Dextrose15_15ml = _vm.Dextrose15_20ml = _vm.Dextrose15_25ml = false;
+            _vm.Dextrose25_5ml = _vm.Dextrose25_10ml = _vm.Dextrose25_15ml = _vm.Dextrose25_20ml = _vm.Dextrose25_25ml = false;
+            _vm.Prp_5ml = _vm.Prp_10ml = _vm.Prp_15ml = _vm.Prp_20ml = _vm.Prp_25ml = false;
+
             switch (_vm.Tratamiento.Lidoca1Bicarb)
             {
                 case 5:
